@@ -1,0 +1,14 @@
+namespace SharedLogicUtils.DataTypes.Quest
+{
+    /// <summary>
+    /// Kinds of reward a quest can grant.
+    /// </summary>
+    public enum QuestRewardType
+    {
+        HardCurrency,
+        SoftCurrency,
+        BoosterPack,
+        Deck,
+        Card
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SharedLogicUtils.source.DataTypes
+{
+  [Serializable]
+  public class CollectionMetadata
+  {
+    public string tag;
+    public int version;
+  }
+}

@@ -1,0 +1,7 @@
+namespace SharedLogicUtils.source.DataTypes
+{
+    public class DropTable
+    {
+        public string query;
+    }
+}

@@ -1,0 +1,24 @@
+using MatchLogic;
+using SharedLogicUtils.source.DataTypes;
+using SharedLogicUtils.source.DataTypes.BattleBox;
+using SharedLogicUtils.source.Exceptions;
+using SharedLogicUtils.source.PartyUtils;
+using SharedLogicUtils.source.Services.Query.Responses;
+using SharedLogicUtils.source.Services.Settings;
+using SharedLogicUtils.source.Services.WebSocket;
+using SharedSDKUtils;
+
+namespace SharedLogicUtils.source.Services.Query.Contexts
+{    
+	/// <summary>
+	/// Class to hold extra optional data for this query
+	/// </summary>
+	public class FriendDirectMatchContext : MatchmakingContext
+	{
+		/// <summary>
+		/// Empty constructor needed for object serialization.
+		/// </summary>
+		public FriendDirectMatchContext() : base() {}
+	}
+
+}

@@ -1,0 +1,6 @@
+namespace SharedLogicUtils.source.Services.Query.Responses
+{
+    public class CommerceResponse : RainierResponse
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+using MatchLogic;
+
+namespace SharedLogicUtils.source.Utils
+{
+    public class DefaultJsonSerializer : IJsonSerializer
+    {
+        public T DeserializeObject<T>(string jsonText)
+        {
+            return JsonConvert.DeserializeObject<T>(jsonText, DeserializeResolver.settings);
+        }
+    }
+}
