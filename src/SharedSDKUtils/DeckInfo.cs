@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using SharedLogicUtils.DataTypes;
 using SharedLogicUtils.source.DataTypes;
 using SharedLogicUtils.source.Logging;
-using SharedLogicUtils.utils;
 using TimeProvider.source;
 
 

@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using SharedLogicUtils.DataTypes;
-using SharedLogicUtils.DataTypes.Matchmaking;
 using SharedLogicUtils.source.Services.Query.Contexts;
 using MatchLogic;
 using TimeProvider.source;

@@ -1,4 +1,3 @@
-using SharedLogicUtils.source.Config.Season;
 using System;
 
 namespace SharedSDKUtils

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http.Headers;
 using System.Text;
-using RainierItems;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;

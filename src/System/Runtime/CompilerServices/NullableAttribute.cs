@@ -8,6 +8,8 @@ namespace System.Runtime.CompilerServices
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Event | AttributeTargets.Field | AttributeTargets.GenericParameter | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.ReturnValue, AllowMultiple=false, Inherited=false)]
     internal sealed partial class NullableAttribute :  System.Attribute
     {
+        public readonly byte[] NullableFlags;
+
         /// <summary>
         /// One byte applies to the whole type; the array form gives one byte for each nested type
         /// argument.

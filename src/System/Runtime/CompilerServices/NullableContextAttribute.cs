@@ -5,6 +5,8 @@ namespace System.Runtime.CompilerServices
     [AttributeUsageAttribute(AttributeTargets.Class | AttributeTargets.Method | AttributeTargets.Interface | AttributeTargets.Delegate | AttributeTargets.Struct, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableContextAttribute : Attribute
     {
+        public readonly byte Flag;
+
         /// <summary>
         /// The byte gives the default nullability for its scope; the compiler emits this attribute,
         /// so the constructor must match.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using CardDatabase.DataTypes.Booster;
 using SharedLogicUtils.source.Attributes;
 
 namespace SharedLogicUtils.source.Services.Query.Contexts

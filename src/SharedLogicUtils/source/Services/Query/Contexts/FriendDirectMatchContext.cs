@@ -1,11 +1,7 @@
 using MatchLogic;
 using SharedLogicUtils.source.DataTypes;
 using SharedLogicUtils.source.DataTypes.BattleBox;
-using SharedLogicUtils.source.Exceptions;
-using SharedLogicUtils.source.PartyUtils;
 using SharedLogicUtils.source.Services.Query.Responses;
-using SharedLogicUtils.source.Services.Settings;
-using SharedLogicUtils.source.Services.WebSocket;
 using SharedSDKUtils;
 
 namespace SharedLogicUtils.source.Services.Query.Contexts

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SharedLogicUtils.source.DataTypes;
-using SharedLogicUtils.source.Utilities;
 
 namespace SharedLogicUtils.source.Services.Query.Responses
 {

@@ -1,13 +1,7 @@
-using CardDatabase.DataTypes.BattleBox;
-using CardDatabase.DataTypes.Booster;
-using CardDatabase.DataTypes.League;
-using CardDatabase.DataTypes.MatchFormat;
 using Newtonsoft.Json;
 using SharedLogicUtils.source.DataTypes;
-using SharedLogicUtils.source.DataTypes.Campaign;
 using SharedLogicUtils.source.DataTypes.Prestige;
 using SharedLogicUtils.source.DataTypes.RankProgression.DataObjects;
-using SharedLogicUtils.source.PartyUtils;
 using SharedSDKUtils;
 using MatchLogic;
 

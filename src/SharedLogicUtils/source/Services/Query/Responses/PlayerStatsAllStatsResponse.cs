@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SharedLogicUtils.source.DataTypes;
-using static SharedLogicUtils.source.DataTypes.PlayerStats;
+using SharedLogicUtils.source.DataTypes.PlayerStats;
+using PlayerStats = SharedLogicUtils.source.DataTypes.PlayerStats;
 
 namespace SharedLogicUtils.source.Services.Query.Responses
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Text;
-using CardDatabase.DataTypes;
 using MatchLogic;
 using SharedLogicUtils.source.DataTypes;
+using PlayerStats = SharedLogicUtils.source.DataTypes.PlayerStats;
 
 namespace SharedLogicUtils.source.Services.Query.Responses
 {

@@ -1,11 +1,6 @@
-using CardDatabase.DataTypes.MatchFormat;
 using System;
 using System.Collections.Generic;
-using CardDatabase.DataTypes.BattleBox;
-using CardDatabase.DataTypes.Booster;
-using CardDatabase.DataTypes.League;
 using SharedLogicUtils.source.DataTypes;
-using SharedLogicUtils.source.DataTypes.Campaign;
 using SharedLogicUtils.source.DataTypes.Prestige;
 using SharedLogicUtils.source.DataTypes.RankProgression.ConfigContent;
 using SharedLogicUtils.source.DataTypes.RankProgression.DataObjects;
