@@ -3,6 +3,10 @@ using System.IO;
 using System.IO.Abstractions;
 using SharedLogicUtils.Config;
 using TimeProvider.source;
+using Xunit;
+
+// Some tests move the shared time-travelled clock.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace SharedLogicUtils.Tests
 {

@@ -59,7 +59,7 @@ namespace SharedSDKUtils.DeckValidation
 
                 // JToken.FromObject uses a default serializer, not the one passed in, so its
                 // settings and converters don't reach field values.
-                JToken jToken = JToken.FromObject(propertyValue);
+                JToken jToken = propertyValue == null ? JValue.CreateNull() : JToken.FromObject(propertyValue);
                 jsonObject.Add(field.Name, jToken);
             }
 

@@ -28,9 +28,10 @@ namespace SharedLogicUtils.source.DeckValidation
         }
 
         /// <summary>
-        /// Single-card form: one archetype holding one card id.
+        /// Single-card form: one archetype holding one card id. A null row (an unknown card) gives
+        /// an empty collection.
         /// </summary>
-        public DeckErrorArchetypeIdCollection(ICardDataRow cardDataRow) : this(new Dictionary<int, HashSet<string>>
+        public DeckErrorArchetypeIdCollection(ICardDataRow cardDataRow) : this(cardDataRow == null ? null : new Dictionary<int, HashSet<string>>
         {
             {cardDataRow.ArchetypeID, new HashSet<string>{cardDataRow.CardID}}
         })

@@ -8,7 +8,7 @@ namespace SharedLogicUtils.source.DeckValidation
 
     /// <summary>
     /// Binary layout, all Int32: rule count + 1; format id count, then the ids; then for each rule
-    /// an id count followed by the ids.
+    /// an id count, an ignored value, then the ids.
     /// </summary>
     public static class RulesFormatValidationData
     {
@@ -61,9 +61,7 @@ namespace SharedLogicUtils.source.DeckValidation
 
                         // OnlyValidForRule
                         data.validForRules = new List<HashSet<int>>() {Capacity = rulesLength};
-                        // The reader consumes a second Int32 after each count, but the writer
-                        // below emits no such value. Data round-tripped through this class
-                        // therefore does not line up.
+                        // Each count is followed by an Int32 that is read and ignored.
                         for (int i = 0; i < rulesLength; i++)
                         {
                             // should be called cardsThatAppearOnThisLine
@@ -123,6 +121,8 @@ namespace SharedLogicUtils.source.DeckValidation
             foreach (var rule in validationData.validForRules)
             {
                 writer.Write(rule.Count);
+                // ignored when read, should be called deckRuleMax
+                writer.Write(0);
                 foreach (var c in rule)
                 {
                     writer.Write(c);
