@@ -1,6 +1,5 @@
 // Stand-in for the product's RainierCompendium assembly: a compendium is a table from item keys
 // to the guids the services store them under.
-using System;
 using System.Collections.Generic;
 
 namespace RainierCompendium
@@ -11,7 +10,7 @@ namespace RainierCompendium
 
         public Compendium(IDictionary<string, string> guidsByKey)
         {
-            this.guidsByKey = new Dictionary<string, string>(guidsByKey, StringComparer.OrdinalIgnoreCase);
+            this.guidsByKey = new Dictionary<string, string>(guidsByKey);
         }
 
         public bool TryGetGuid(string key, out string guid)

@@ -67,6 +67,8 @@ namespace RainierClientSDK
             sb.Append(":");
             sb.Append(string.IsNullOrEmpty(outfit.shoes) ? "none" : outfit.shoes);
             sb.Append(":");
+            sb.Append(string.IsNullOrEmpty(outfit.pose) ? "none" : outfit.pose);
+            sb.Append(":");
             sb.Append(string.IsNullOrEmpty(outfit.catchphraseIntro) ? "none" : outfit.catchphraseIntro);
             sb.Append(":");
             sb.Append(string.IsNullOrEmpty(outfit.catchphraseVictory) ? "none" : outfit.catchphraseVictory);

@@ -402,7 +402,7 @@ namespace SharedLogicUtils.DataTypes
             }
             catch (JsonReaderException ex)
             {
-                onError(
+                onError?.Invoke(
                     ErrorResponseUtils.GetErrorResponse(
                     42025, $"{ex}"));
                 return false;
