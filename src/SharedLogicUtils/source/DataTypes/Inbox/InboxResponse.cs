@@ -175,6 +175,11 @@ namespace SharedLogicUtils.source.DataTypes.Inbox
             }
         }
 
+        public void SetPaginationKey(string paginationKey)
+        {
+            _metaData = paginationKey;
+        }
+
         /// <summary>
         /// The stored key is only exposed for latest-message responses; other types get an empty
         /// string.

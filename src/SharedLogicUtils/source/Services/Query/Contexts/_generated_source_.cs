@@ -757,14 +757,13 @@ namespace SharedLogicUtils.source.Permissions
 
         /// <summary>
         /// A null argument uses the built-in map in which every feature is off; the map is stored
-        /// under one fixed name, so HasPermission with the default map name finds nothing and
-        /// returns false.
+        /// as the default map, which HasPermission reads.
         /// </summary>
         public MockPermissionsService(Dictionary<string, bool> overrideDefaultMap = null)
             : base(new ConsoleLogger())
         {
             Dictionary<string, IReadOnlyDictionary<string, bool>> permissionsMap = base.PermissionsMap;
-            string key = "MockPermissionsMapName";
+            string key = "DefaultPermissionsMap";
             IReadOnlyDictionary<string, bool> overrideMap = overrideDefaultMap;
             permissionsMap.Add(key, overrideMap ?? _defaultFeatureMap);
         }
