@@ -50,11 +50,11 @@ namespace CardDatabase.DataAccess
     }
 
     /// <summary>
-    /// The rows of one or more card tables, queryable by id and by "[column] in (values)".
+    /// The rows of one or more card tables, queryable by id and by "[archetypeID] in (ids)".
     /// </summary>
     public class InMemoryCardDatabase : IQueryableCardDatabase
     {
-        private static readonly Regex InQuery = new Regex(@"^\s*\[(\w+)\]\s+in\s+\(([^)]*)\)\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex ArchetypeQuery = new Regex(@"^\s*\[archetypeID\]\s+in\s+\(([^)]*)\)\s*$", RegexOptions.IgnoreCase);
 
         private readonly Dictionary<string, ICardDataRow> rowsById = new Dictionary<string, ICardDataRow>();
 
@@ -71,25 +71,19 @@ namespace CardDatabase.DataAccess
             return cardId != null && rowsById.TryGetValue(cardId, out var row) ? row : null;
         }
 
-        public IEnumerable<ICardDataRow> QueryCardDataSynchronous(string query, bool distinctArchetypes)
+        /// <summary>
+        /// Every row whose archetype is listed; the flag is not used by this stand-in.
+        /// </summary>
+        public IEnumerable<ICardDataRow> QueryCardDataSynchronous(string query, bool distinct)
         {
-            var match = InQuery.Match(query ?? "");
+            var match = ArchetypeQuery.Match(query ?? "");
             if (!match.Success)
             {
                 throw new ArgumentException($"Unsupported card query '{query}'", nameof(query));
             }
 
-            var values = new HashSet<string>(match.Groups[2].Value.Split(',').Select(v => v.Trim().Trim('\'', '"')));
-            Func<ICardDataRow, string> column = match.Groups[1].Value.ToLowerInvariant() switch
-            {
-                "archetypeid" => row => row.ArchetypeID.ToString(),
-                "cardid" => row => row.CardID,
-                "groupid" => row => row.GroupID,
-                _ => throw new ArgumentException($"Unknown card column '{match.Groups[1].Value}'", nameof(query)),
-            };
-
-            var rows = rowsById.Values.Where(row => values.Contains(column(row)));
-            return distinctArchetypes ? rows.GroupBy(row => row.ArchetypeID).Select(g => g.First()).ToList() : rows.ToList();
+            var archetypes = new HashSet<int>(match.Groups[1].Value.Split(',').Select(id => int.Parse(id.Trim())));
+            return rowsById.Values.Where(row => archetypes.Contains(row.ArchetypeID)).ToList();
         }
     }
 
