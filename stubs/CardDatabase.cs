@@ -46,7 +46,7 @@ namespace CardDatabase.DataAccess
         /// <summary>Null for an unknown id.</summary>
         ICardDataRow GetCardById(string cardId);
 
-        IEnumerable<ICardDataRow> QueryCardDataSynchronous(string query, bool distinctArchetypes);
+        IEnumerable<ICardDataRow> QueryCardDataSynchronous(string query, bool distinct);
     }
 
     /// <summary>
