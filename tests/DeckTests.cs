@@ -48,6 +48,7 @@ namespace SharedLogicUtils.Tests
             var good = ValidateDeck(format, owned, Deck(("fire-1", 3), ("fire-1b", 1), ("potion-3", 2)), database);
             var bad = ValidateDeck(format, owned, Deck(("fire-1", 3), ("fire-1b", 2), ("water-2", 1), ("potion-3", 3), ("banned-4", 1)), database);
             var unknown = ValidateDeck(format, owned, Deck(("fire-1", 4), ("potion-3", 2), ("ghost-9", 1)), database);
+            var noPotion = ValidateDeck(format, owned, Deck(("fire-1", 4)), database);
 
             Assert.Equal("rules-standard-validation_0.0", format.ValidationDocId);
             Assert.True(good.isValid, good.ToString());
@@ -60,12 +61,14 @@ namespace SharedLogicUtils.Tests
                 (DeckValidState.CardNotAllowedInFormat, 1),
                 (DeckValidState.IncorrectDeckSize, 9),
                 (DeckValidState.MoreThanOneDaldedorEnergyType, 6),
-                (DeckValidState.IncorrectQuantityOfCardGroup, 1),
+                (DeckValidState.IncorrectQuantityOfCardGroup, 3),
             }, errors);
             Assert.Contains("'1' card of id 'banned-4' caused the error 'CardNotAllowedInFormat'", bad.ToString());
             Assert.True(unknown.hasError(DeckValidState.CardNotAllowedInFormat));
             Assert.True(unknown.hasError(DeckValidState.CardNotOwned));
             Assert.False(unknown.hasError(DeckValidState.IncorrectDeckSize));
+            // With no card of the group in the deck, the error names the group's cards found by the card database.
+            Assert.Equal(new[] { "potion-3" }, noPotion.entries.Single(e => e.error == DeckValidState.IncorrectQuantityOfCardGroup).archetypeIdCollection.CardIdList);
         }
 
         [Fact]
@@ -146,10 +149,11 @@ namespace SharedLogicUtils.Tests
         [Fact]
         public void DeckRuleJsonRoundTrips()
         {
-            var rule = JsonConvert.DeserializeObject<DeckRule>("{\"ruleLocID\":\"max_two\",\"comparisonType\":\"EachID\",\"countType\":\"Max\",\"count\":2,\"idFilters\":[\"fire-1\"],\"failReason\":\"TooManyCards\",\"propertyFilter\":\"None\",\"cardFilter\":\"AceSpec\"}");
+            var rule = JsonConvert.DeserializeObject<DeckRule>("{\"ruleLocID\":\"max_two\",\"comparisonType\":\"EachID\",\"countType\":\"Max\",\"count\":2,\"idFilters\":[\"fire-1\"],\"failReason\":\"TooManyCards\",\"propertyFilter\":\"None\",\"cardFilter\":\"AceSpec\",\"filteredCards\":[[\"sv1_001\",\"sv1_001p\"],[\"sv2_001\"]]}");
 
             var again = JsonConvert.DeserializeObject<DeckRule>(JsonConvert.SerializeObject(rule));
 
+            Assert.Equal(new List<List<string>> { new List<string> { "sv1_001", "sv1_001p" }, new List<string> { "sv2_001" } }, rule.filteredCards);
             Assert.Equal(ComparisonType.EachID, again.comparisonType);
             Assert.Equal(CountType.Max, again.countType);
             Assert.Equal(CardFilterType.AceSpec, again.cardFilter);

@@ -90,7 +90,7 @@ namespace SharedSDKUtils.DeckValidation
             deckRule.idFilters = idFiltersArray?.Values<string>()?.ToList();
 
             var filteredCardsArray = jObject.Value<JArray>(nameof(DeckRule.filteredCards));
-            deckRule.filteredCards = filteredCardsArray?.Values<List<string>>()?.ToList();
+            deckRule.filteredCards = filteredCardsArray?.ToObject<List<List<string>>>();
 
             // For enum types, parse them from their string representation
             if (Enum.TryParse(jObject.Value<string>(nameof(DeckRule.cardFilter)), out CardFilterType cardFilter))
