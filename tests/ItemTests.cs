@@ -108,10 +108,12 @@ namespace SharedLogicUtils.Tests
             var itemValue = new DustValueType(new DustValueType { max = 1, dustValue = 5 });
             var owned = new Dictionary<string, int> { { CardGuid, 6 }, { BoxGuid, 3 } };
 
-            var results = DustUtils.ConvertItemsToTraderCurrency(new List<string> { "FIRE-1", "db_red", "water-2" }, cards, items, dustEntries, itemValue, owned);
+            var results = DustUtils.ConvertItemsToTraderCurrency(new List<string> { "FIRE-1", "db_red", "water-2", "fire-1", "db_red" }, cards, items, dustEntries, itemValue, owned);
 
-            Assert.Equal(20, results["FIRE-1"].currencyRewarded);
-            Assert.Equal(4, results["FIRE-1"].currentOwned);
+            // Repeats, in any case, are dusted once.
+            Assert.Equal(3, results.Count);
+            Assert.Equal(20, results["fire-1"].currencyRewarded);
+            Assert.Equal(4, results["fire-1"].currentOwned);
             Assert.Equal(2, results["db_red"].howManyTurnedToDust);
             Assert.Equal(10, results["db_red"].currencyRewarded);
             Assert.Equal(0, results["water-2"].currencyRewarded);

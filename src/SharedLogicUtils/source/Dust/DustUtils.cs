@@ -13,8 +13,7 @@ namespace SharedLogicUtils.source.Dust
     { 
         /// <summary>
         /// Works out, for each requested id, how many owned copies above the limit become
-        /// SpiritSoft currency. The result is keyed by the id as passed in, while clientId holds
-        /// the lowercased form.
+        /// SpiritSoft currency. The result is keyed by the lowercased id, which clientId holds too.
         /// </summary>
         public static Dictionary<string, DustResult> ConvertItemsToTraderCurrency(List<string> itemsToDust, RainierCompendium.Compendium cardCompendium, RainierCompendium.Compendium itemCompendium, ConcurrentDictionary<string, DustEntry> dustEntries, DustValueType dustValueType, Dictionary<string, int> ownedItems)
         {
@@ -114,7 +113,7 @@ namespace SharedLogicUtils.source.Dust
                     newResult.currentOwned = howManyOwned;
                 }
 
-                dustResults.Add(itemCardID, newResult);
+                dustResults.Add(lowerId, newResult);
             }
             return dustResults;
         }
