@@ -122,7 +122,9 @@ namespace SharedLogicUtils.Tests
             Assert.False(missing.IsFeatureEnabled("NewsPages"));
             Assert.Equal(new[] { 42075 }, errors);
             Assert.False(new AllFeatureFlagsDisabled().IsFeatureEnabled("NewsPages"));
-            Assert.True(new MockFeatureFlagService(new Dictionary<string, bool> { { "X", true } }).IsFeatureEnabled("X"));
+            FeatureFlagService mock = new MockFeatureFlagService(new Dictionary<string, bool> { { "X", true } });
+            await mock.DownloadFeatureFlagsAsync();
+            Assert.True(mock.IsFeatureEnabled("X"));
 
             var validator = new GameModeFeatureFlagValidator(new Dictionary<GameMode, HashSet<string>> { { GameMode.Expanded, new HashSet<string> { "NewsPages", "RankedMatchmaking" } } });
             Assert.Equal((false, "missing required feature flag 'RankedMatchmaking' for mode Expanded"), validator.ValidateRequiredFeatureFlagsAreSetForMode(GameMode.Expanded, service));
@@ -147,7 +149,9 @@ namespace SharedLogicUtils.Tests
             Assert.False(service.HasPermission("Unknown"));
             Assert.Contains(42075, errors);
             Assert.False(cached.HasPermission("VisitForum"));
-            Assert.True(new MockPermissionsService(new Dictionary<string, bool> { { "NewsPages", true } }).HasPermission("NewsPages"));
+            PermissionsService mock = new MockPermissionsService(new Dictionary<string, bool> { { "NewsPages", true } });
+            await mock.DownloadPermissionsAsync();
+            Assert.True(mock.HasPermission("NewsPages"));
             Assert.False(new MockPermissionsService().HasPermission("NewsPages"));
         }
 

@@ -35,9 +35,7 @@ namespace SharedLogicUtils.source.FeatureFlags
 
         public override Task DownloadFeatureFlagsAsync(Action<ErrorResponse> onError = null)
         {
-            // Returns a null Task rather than a finished one, so callers that await this will
-            // throw.
-            return null;
+            return Task.CompletedTask;
         }
         public override void LoadFeatureFlagsImmediately(Action<ErrorResponse> onError = null)
         {

@@ -768,13 +768,9 @@ namespace SharedLogicUtils.source.Permissions
             permissionsMap.Add(key, overrideMap ?? _defaultFeatureMap);
         }
 
-        /// <summary>
-        /// Returns a null Task, so awaiting this call throws a NullReferenceException; callers must
-        /// not await the mock's download.
-        /// </summary>
         public override Task DownloadPermissionsAsync(Action<ErrorResponse> onError = null)
         {
-            return null;
+            return Task.CompletedTask;
         }
 
         public override void LoadPermissionsImmediately(Action<ErrorResponse> onError = null)
