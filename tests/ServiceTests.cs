@@ -386,7 +386,8 @@ namespace SharedLogicUtils.Tests
             var unzipper = new Unzipper { directory = client };
             var factory = new RainierClientAppFileFactory(new FileSystem(), unzipper, unzipper);
 
-            factory.CreateRainierClientApp(new Inputs { UnityClientDirectory = client });
+            // A trailing separator names the same folder as without one.
+            factory.CreateRainierClientApp(new Inputs { UnityClientDirectory = client + Path.DirectorySeparatorChar });
 
             Assert.Equal(new[] { "unzip-client.sh" }, unzipper.started);
             Assert.Equal(2, unzipper.sleeps);

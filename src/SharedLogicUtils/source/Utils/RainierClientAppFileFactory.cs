@@ -29,7 +29,8 @@ namespace SharedLogicUtils.source.Utils
                 factoryInputProvider.UnityClientDirectory);
 
             // Removing trailing slash on directory string since FileInfo FullName does not use trailing slash.
-            var unityClientDirectoryPath = fileSystem.DirectoryInfo.New(pathForCurrentDirectory).FullName;
+            var unityClientDirectoryPath = fileSystem.DirectoryInfo.New(pathForCurrentDirectory).FullName
+                .TrimEnd(fileSystem.Path.DirectorySeparatorChar, fileSystem.Path.AltDirectorySeparatorChar);
             var unityClientZipFilePath = unityClientDirectoryPath + ZipFileExtension;
 
             if (fileSystem.File.Exists(unityClientZipFilePath) &&
