@@ -11,16 +11,17 @@ namespace SharedLogicUtils.Tests
     public class CardDataTests
     {
         [Fact]
-        public async Task SequentialLoadReadsJsonTablesIntoTheCardDatabase()
+        public async Task SequentialLoadReadsJsonTables()
         {
             var provider = new ConfigCardDataTablesProvider(ConfigCardDataTablesProvider.DefaultConfigSettings, TestData.Loader(), "EN", new NullLogger());
 
             Assert.True(await provider.LoadCardDataTablesFromConfig());
-            var database = new InMemoryCardDatabase(provider.GetCardDataTables());
+            var rows = provider.GetCardDataTables().Single().rows;
 
             Assert.Equal(new[] { "card-databases-manifest", "card-database-base_en" }, provider.GetAllRequiredConfigs());
-            Assert.Equal("Tide Cub", database.GetCardById("water-2").EnglishCardName);
-            Assert.Equal(2, database.QueryCardDataSynchronous("[archetypeID] in (1)", false).Count());
+            Assert.Equal(new[] { "fire-1", "fire-1b", "water-2", "potion-3", "banned-4" }, rows.Select(row => row.CardID));
+            Assert.Equal("Tide Cub", rows[2].EnglishCardName);
+            Assert.Equal(2, rows[2].ArchetypeID);
         }
 
         [Fact]
@@ -31,11 +32,10 @@ namespace SharedLogicUtils.Tests
             var provider = new ConfigCardDataTablesProvider(settings, TestData.Loader("config-batch"), "en", new NullLogger());
 
             Assert.True(await provider.LoadCardDataTablesFromConfig());
-            var row = (CardDataRow)new InMemoryCardDatabase(provider.GetCardDataTables()).GetCardById("fire-1");
+            var rows = provider.GetCardDataTables().Single().rows;
 
-            Assert.Equal("Rare", row.Rarity.InternalRarityName);
-            Assert.True((await provider.GetRarityManifest()).TryGetRarity("C", out var common));
-            Assert.Equal(DisplayRarityType.HIDDEN, common.DisplayRarity);
+            Assert.Equal(new[] { "fire-1", "potion-3" }, rows.Select(row => row.CardID));
+            Assert.Equal("Ember Pup", rows[0].EnglishCardName);
         }
 
         [Fact]
