@@ -112,8 +112,9 @@ namespace SharedLogicUtils.Tests
 
             // Repeats, in any case, are dusted once.
             Assert.Equal(3, results.Count);
-            Assert.Equal(20, results["fire-1"].currencyRewarded);
-            Assert.Equal(4, results["fire-1"].currentOwned);
+            Assert.Equal(new[] { "FIRE-1", "db_red", "water-2" }, results.Keys);
+            Assert.Equal(20, results["FIRE-1"].currencyRewarded);
+            Assert.Equal(4, results["FIRE-1"].currentOwned);
             Assert.Equal(2, results["db_red"].howManyTurnedToDust);
             Assert.Equal(10, results["db_red"].currencyRewarded);
             Assert.Equal(0, results["water-2"].currencyRewarded);

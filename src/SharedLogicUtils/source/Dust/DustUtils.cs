@@ -13,7 +13,8 @@ namespace SharedLogicUtils.source.Dust
     { 
         /// <summary>
         /// Works out, for each requested id, how many owned copies above the limit become
-        /// SpiritSoft currency. The result is keyed by the lowercased id, which clientId holds too.
+        /// SpiritSoft currency. The result is keyed by the id as passed in, while clientId holds
+        /// the lowercased form.
         /// </summary>
         public static Dictionary<string, DustResult> ConvertItemsToTraderCurrency(List<string> itemsToDust, RainierCompendium.Compendium cardCompendium, RainierCompendium.Compendium itemCompendium, ConcurrentDictionary<string, DustEntry> dustEntries, DustValueType dustValueType, Dictionary<string, int> ownedItems)
         {
@@ -24,7 +25,7 @@ namespace SharedLogicUtils.source.Dust
             if (dustValueType == null) throw new NullReferenceException("missing dust value type");
             if (ownedItems == null) throw new NullReferenceException("missing owned items");
 
-            Dictionary<string, DustResult> dustResults = new Dictionary<string, DustResult>();
+            Dictionary<string, DustResult> dustResults = new Dictionary<string, DustResult>(StringComparer.OrdinalIgnoreCase);
 
             // go through sell request items
             foreach (string itemCardID in itemsToDust)
@@ -113,7 +114,7 @@ namespace SharedLogicUtils.source.Dust
                     newResult.currentOwned = howManyOwned;
                 }
 
-                dustResults.Add(lowerId, newResult);
+                dustResults.Add(itemCardID, newResult);
             }
             return dustResults;
         }
