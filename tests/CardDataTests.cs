@@ -22,6 +22,12 @@ namespace SharedLogicUtils.Tests
             Assert.Equal(new[] { "fire-1", "fire-1b", "water-2", "potion-3", "banned-4" }, rows.Select(row => row.CardID));
             Assert.Equal("Tide Cub", rows[2].EnglishCardName);
             Assert.Equal(2, rows[2].ArchetypeID);
+
+            var otherKey = ConfigCardDataTablesProvider.DefaultConfigSettings;
+            otherKey.cardDataTableConfigKey = "absent";
+            var keyed = new ConfigCardDataTablesProvider(otherKey, TestData.Loader(), "en", new NullLogger());
+            Assert.True(await keyed.LoadCardDataTablesFromConfig());
+            Assert.Empty(keyed.GetCardDataTables());
         }
 
         [Fact]
@@ -36,6 +42,14 @@ namespace SharedLogicUtils.Tests
 
             Assert.Equal(new[] { "fire-1", "potion-3" }, rows.Select(row => row.CardID));
             Assert.Equal("Ember Pup", rows[0].EnglishCardName);
+
+            var missingTable = new ConfigCardDataTablesProvider(settings, TestData.Loader("config-batch"), "fr", new NullLogger());
+            settings.rarityManifestConfigKey = "absent";
+            var missingRarities = new ConfigCardDataTablesProvider(settings, TestData.Loader("config-batch"), "en", new NullLogger());
+            Assert.True(await missingTable.LoadCardDataTablesFromConfig());
+            Assert.True(await missingRarities.LoadCardDataTablesFromConfig());
+            Assert.Empty(missingTable.GetCardDataTables());
+            Assert.Empty(missingRarities.GetCardDataTables());
         }
 
         [Fact]

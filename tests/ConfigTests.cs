@@ -78,9 +78,12 @@ namespace SharedLogicUtils.Tests
             await TestData.Loader().GetDocumentAsync("broken_0.0", onError);
             await TestData.Loader().GetValueAsync<Greeting>("greetings_0.0", "absent", onError);
             TestData.Loader().GetCachedDocument("greetings_0.0", onError);
+            var raw = new ConfigDocument { id = "raw", keys = new Dictionary<string, ConfigData> { { "text", new ConfigData { contentString = "plain words" } }, { "empty", new ConfigData { contentString = "[]" } } } };
 
+            Assert.False(raw.TryGetValue("text", out Greeting _, onError));
+            Assert.False(raw.TryGetValue("empty", out List<Greeting> _, onError));
             Assert.Null(doc.keys);
-            Assert.Equal(new List<int> { 44001, 42034, 44002, 44001 }, errors);
+            Assert.Equal(new List<int> { 44001, 42034, 44002, 44001, 42074, 42074 }, errors);
         }
 
         [Fact]
@@ -92,9 +95,14 @@ namespace SharedLogicUtils.Tests
             {
                 new BinaryFormatter().Serialize(file, new SemVer(2, 4, 6));
             }
+            using (var file = File.Create(Path.Combine(folder, "names.bin")))
+            {
+                new BinaryFormatter().Serialize(file, new List<string> { "a" });
+            }
 #pragma warning restore SYSLIB0011
             File.WriteAllText(Path.Combine(folder, "versions_0.0.json"),
-                "{\"id\":\"versions_0.0\",\"values\":[{\"keyName\":\"current\",\"dates\":{\"from\":\"\"},\"isBinary\":true,\"file\":\"version.bin\"}]}");
+                "{\"id\":\"versions_0.0\",\"values\":[{\"keyName\":\"current\",\"dates\":{\"from\":\"\"},\"isBinary\":true,\"file\":\"version.bin\"}," +
+                "{\"keyName\":\"names\",\"dates\":{\"from\":\"\"},\"isBinary\":true,\"file\":\"names.bin\"}]}");
             var loader = LocalFileConfigLoader.CreateWithoutTimeTraveling(new FileSystem(), folder);
 
             var doc = await loader.GetDocumentAsync("versions_0.0");
@@ -103,6 +111,9 @@ namespace SharedLogicUtils.Tests
             Assert.Equal("2.4.6", version.ToString());
             int code = 0;
             Assert.False(doc.TryGetValue("current", out Greeting _, e => code = e.FirstError.code));
+            Assert.Equal(42074, code);
+            code = 0;
+            Assert.False(doc.TryGetValue("names", out SemVer _, e => code = e.FirstError.code));
             Assert.Equal(42074, code);
         }
 
@@ -135,6 +146,8 @@ namespace SharedLogicUtils.Tests
 
             Assert.StartsWith("{\"id\":\"uploaded_1.0\",\"type\":\"configdoc\"", json);
             Assert.Equal("new", loaded.text);
+            Assert.Equal(new UploadDocumentEntry { keyName = "welcome", content = new Dictionary<string, object> { { "text", "new" } } },
+                new UploadDocumentEntry { keyName = "welcome", content = new Dictionary<string, object> { { "text", "new" } } });
         }
 
         [Fact]
@@ -164,6 +177,7 @@ namespace SharedLogicUtils.Tests
             File.WriteAllText(Path.Combine(folder, "corrupt.json"), "{");
             var cache = ConfigUtils.LoadAllConfigsFromDisk(folder, null);
 
+            Assert.Equal(doc.GetHashCode(), cache.documents["greetings_0.0"].GetHashCode());
             Assert.Single(cache.documents);
             Assert.True(cache.documents["greetings_0.0"].TryGetValue("farewell", out Greeting farewell));
             Assert.Equal("goodbye", farewell.text);

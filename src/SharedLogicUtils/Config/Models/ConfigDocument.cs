@@ -1,10 +1,13 @@
 using SharedLogicUtils.Utils;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SharedLogicUtils.DataTypes;
 using Newtonsoft.Json;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Newtonsoft.Json.Linq;
 
 namespace SharedLogicUtils.Config.Models
@@ -93,10 +96,19 @@ namespace SharedLogicUtils.Config.Models
                     return false;
                 }
 
-                BinaryFormatter bf = new BinaryFormatter();
-                using (var ms = new MemoryStream(data.contentBinary))
+                BinaryFormatter bf = new BinaryFormatter { Binder = new ExpectedTypesBinder(typeof(T)) };
+                try
                 {
-                    value = (T)bf.Deserialize(ms);
+                    using (var ms = new MemoryStream(data.contentBinary))
+                    {
+                        value = (T)bf.Deserialize(ms);
+                    }
+                }
+                catch (SerializationException e)
+                {
+                    onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42074,
+                        $"failed to deserialize key '{key}' into type '{typeof(T)}' \n{e.Message}"));
+                    return false;
                 }
 
                 return true;
@@ -124,14 +136,23 @@ namespace SharedLogicUtils.Config.Models
 
                 return true;
             }
-            catch (JsonReaderException)
+            catch (JsonReaderException e)
             {
-                var array = JArray.Parse(data.contentString);
-                if (array.HasValues)
+                try
                 {
-                    value = DeserializeJsonObject<T>(data.contentString);
-                    return true;
+                    var array = JArray.Parse(data.contentString);
+                    if (array.HasValues)
+                    {
+                        value = DeserializeJsonObject<T>(data.contentString);
+                        return true;
+                    }
                 }
+                catch (JsonException)
+                {
+                }
+
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42074,
+                    $"failed to deserialize value '{data.contentString}' into type '{typeof(T)}' \n{e.Message}"));
             }
             catch (JsonSerializationException e)
             {
@@ -189,7 +210,7 @@ namespace SharedLogicUtils.Config.Models
             {
                 int hashCode = (id != null ? id.GetHashCode() : 0);
                 hashCode = (hashCode*397) ^ (revision != null ? revision.GetHashCode() : 0);
-                hashCode = (hashCode*397) ^ (keys != null ? keys.GetHashCode() : 0);
+                hashCode = (hashCode*397) ^ (keys != null ? keys.Count : 0);
                 return hashCode;
             }
         }
@@ -207,12 +228,49 @@ namespace SharedLogicUtils.Config.Models
 
         private static JsonSerializerSettings customDeserializerSettings = new JsonSerializerSettings()
         {
-            TypeNameHandling = TypeNameHandling.Auto
+            TypeNameHandling = TypeNameHandling.None
         };
 
         private T DeserializeJsonObject<T>(string jsonContent)
         {
             return JsonConvert.DeserializeObject<T>(jsonContent, customDeserializerSettings);
+        }
+
+        /// <summary>
+        /// Lets binary content name only the requested type, the types its fields hold, and the
+        /// generic collection helpers (comparers, key-value pairs) over those types, so the bytes
+        /// cannot create any other object.
+        /// </summary>
+        private sealed class ExpectedTypesBinder : SerializationBinder
+        {
+            private readonly HashSet<Type> expectedTypes = new HashSet<Type>();
+
+            public ExpectedTypesBinder(Type type)
+            {
+                AddExpectedType(type);
+            }
+
+            private void AddExpectedType(Type type)
+            {
+                if (type == null || !expectedTypes.Add(type))
+                    return;
+
+                AddExpectedType(type.GetElementType());
+                foreach (Type argument in type.GetGenericArguments())
+                    AddExpectedType(argument);
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    AddExpectedType(field.FieldType);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType($"{typeName}, {assemblyName}");
+                bool isCollectionHelper = type != null && type.IsGenericType && type.Namespace == "System.Collections.Generic" &&
+                                          type.GetGenericArguments().All(expectedTypes.Contains);
+                if (type == null || !expectedTypes.Contains(type) && !isCollectionHelper)
+                    throw new SerializationException($"type '{typeName}' is not expected in this content");
+                return type;
+            }
         }
     }
 
@@ -331,7 +389,7 @@ namespace SharedLogicUtils.Config.Models
                 }
             }
 
-            return content == ude.content &&
+            return (content == null ? ude.content == null : ude.content != null && JToken.DeepEquals(JToken.FromObject(content), JToken.FromObject(ude.content))) &&
                    isBinary == ude.isBinary &&
                    contentType == ude.contentType &&
                    keyName == ude.keyName &&

@@ -15,10 +15,12 @@ namespace SharedLogicUtils.source.Attributes
                 object value = null;
                 try {
                     // One empty array per element type is cached and the same instance is returned
-                    // every time; the static dictionary has no locking.
-                    if(!_cachedArrays.TryGetValue(type, out value)) {
-                        value = Array.CreateInstance(type, 0);
-                        _cachedArrays[type] = value;
+                    // every time; the static dictionary is locked while it is read or filled.
+                    lock(_cachedArrays) {
+                        if(!_cachedArrays.TryGetValue(type, out value)) {
+                            value = Array.CreateInstance(type, 0);
+                            _cachedArrays[type] = value;
+                        }
                     }
                 } catch(Exception e) {
                     // Logs before rethrowing; "throw e" resets the stack trace to this point.

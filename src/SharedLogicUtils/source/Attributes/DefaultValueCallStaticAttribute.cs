@@ -19,7 +19,11 @@ namespace SharedLogicUtils.source.Attributes
                 try {
                     // Invokes with no instance and no arguments, so the method must be static and
                     // take no parameters.
-                    value = _cachedMethods[type][method].Invoke(null, null);
+                    MethodInfo methodInfo;
+                    lock(_cachedMethods) {
+                        methodInfo = _cachedMethods[type][method];
+                    }
+                    value = methodInfo.Invoke(null, null);
                 } catch(Exception e) {
                     Console.WriteLine(e);
                     throw e;
@@ -30,7 +34,8 @@ namespace SharedLogicUtils.source.Attributes
         }
         
         /// <summary>
-        /// Shared across all instances and keyed by type then method name; it is not synchronized.
+        /// Shared across all instances and keyed by type then method name; it is locked while it is
+        /// read or filled.
         /// </summary>
         static Dictionary<Type, Dictionary<string, MethodInfo>> _cachedMethods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
@@ -50,7 +55,9 @@ namespace SharedLogicUtils.source.Attributes
             
             // Resolves the method before storing the fields, so an attribute with an unknown
             // method never finishes construction.
-            CacheMethodInfo(pType, pMethod);
+            lock(_cachedMethods) {
+                CacheMethodInfo(pType, pMethod);
+            }
             type = pType;
             method = pMethod;
         }

@@ -106,12 +106,16 @@ namespace SharedLogicUtils.source.CardData
         {
             // The rarity manifest is fetched before the tables, since each table parser needs it.
             RarityManifest rarityManifest = await GetRarityManifest();
+            if (rarityManifest == null)
+            {
+                return false;
+            }
 
             List<string> manifestConfigs = new List<string>();
             foreach (string manifestEntry in GetManifestConfigs())
             {
-                // The "_0.0" suffix adds the version to each id, as the batch call expects.
-                manifestConfigs.Add(manifestEntry + "_0.0");
+                // The suffix adds the version to each id, as the batch call expects.
+                manifestConfigs.Add(manifestEntry + "_" + this.settings.cardDataTableConfigVer);
             }
 
             bool result = true;
@@ -143,7 +147,7 @@ namespace SharedLogicUtils.source.CardData
                 loadTasks.Add(Task.Run(() =>
                 {
                     ConfigData configData;
-                    if(doc.keys.TryGetValue("table", out configData))
+                    if(doc.keys.TryGetValue(this.settings.cardDataTableConfigKey, out configData))
                     {
                         var provider = new BytesCardDataTableProvider(configData.contentBinary, rarityManifest);
 
@@ -160,7 +164,7 @@ namespace SharedLogicUtils.source.CardData
                     }
                     else
                     {
-                        logger.Log($"Skipping table for manifest entry '{doc.id}' because it doesn't have a 'table' key.");                        
+                        logger.Log($"Skipping table for manifest entry '{doc.id}' because it doesn't have a '{this.settings.cardDataTableConfigKey}' key.");                        
                     }
 
                     return false;
@@ -169,9 +173,8 @@ namespace SharedLogicUtils.source.CardData
 
             var whenAllTask = Task.WhenAll(loadTasks);
 
-            // Awaiting a failed WhenAll throws, so when any task faults, the exception leaves this
-            // method before IsFaulted is checked.
-            await whenAllTask;
+            // WhenAny waits for WhenAll without rethrowing its fault, so IsFaulted is checked below.
+            await Task.WhenAny(whenAllTask);
 
             if (whenAllTask.IsFaulted)
             {
@@ -214,9 +217,12 @@ namespace SharedLogicUtils.source.CardData
                 this.logger.Log(errorResponse.ToString());
             });
 
-            // The result of TryGetValue is ignored; a missing key leaves rarityManifestConfig
-            // null, and the next line then throws.
-            manifestDoc.TryGetValue<RarityManifestConfig>(this.settings.rarityManifestConfigKey, out RarityManifestConfig rarityManifestConfig);
+            // A missing document or key is logged and gives a null manifest.
+            if (!manifestDoc.TryGetValue<RarityManifestConfig>(this.settings.rarityManifestConfigKey, out RarityManifestConfig rarityManifestConfig,
+                    (errorResponse) => { this.logger.Log(errorResponse.ToString()); }))
+            {
+                return null;
+            }
 
             RarityManifest manifest = new RarityManifest(new ConfigRarityDefinitionsProvider(rarityManifestConfig.RarityDefinitions));
 
@@ -225,9 +231,8 @@ namespace SharedLogicUtils.source.CardData
 
         async Task<CardDataTable> LoadCardDataTableFromManifestEntry(string manifestEntry)
         {
-            // Always uses DefaultConfigSettings, not the settings given to the constructor.
-            string configVer = DefaultConfigSettings.cardDataTableConfigVer;
-            string configKey = DefaultConfigSettings.cardDataTableConfigKey;
+            string configVer = this.settings.cardDataTableConfigVer;
+            string configKey = this.settings.cardDataTableConfigKey;
 
             return await configDocLoader.GetValueAsync<CardDataTable>(manifestEntry, configVer, configKey);
         }
