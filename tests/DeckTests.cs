@@ -57,7 +57,7 @@ namespace SharedLogicUtils.Tests
             Assert.Equal(new List<(DeckValidState, int)>
             {
                 (DeckValidState.MoreThanFourOfSameCard, 5),
-                (DeckValidState.CardNotOwned, 1),
+                (DeckValidState.NotEnoughOwned, 1),
                 (DeckValidState.CardNotAllowedInFormat, 1),
                 (DeckValidState.IncorrectDeckSize, 9),
                 (DeckValidState.MoreThanOneDaldedorEnergyType, 6),
@@ -149,7 +149,7 @@ namespace SharedLogicUtils.Tests
         [Fact]
         public void DeckRuleJsonRoundTrips()
         {
-            var rule = JsonConvert.DeserializeObject<DeckRule>("{\"ruleLocID\":\"max_two\",\"comparisonType\":\"EachID\",\"countType\":\"Max\",\"count\":2,\"idFilters\":[\"fire-1\"],\"failReason\":\"TooManyCards\",\"propertyFilter\":\"None\",\"cardFilter\":\"AceSpec\",\"filteredCards\":[[\"sv1_001\",\"sv1_001p\"],[\"sv2_001\"]]}");
+            var rule = JsonConvert.DeserializeObject<DeckRule>("{\"ruleLocID\":\"max_two\",\"comparisonType\":\"EachID\",\"countType\":\"Max\",\"count\":2,\"idFilters\":[\"fire-1\"],\"idMask\":[\"water-2\"],\"failReason\":\"TooManyCards\",\"propertyFilter\":\"None\",\"cardFilter\":\"AceSpec\",\"filteredCards\":[[\"sv1_001\",\"sv1_001p\"],[\"sv2_001\"]]}");
 
             var again = JsonConvert.DeserializeObject<DeckRule>(JsonConvert.SerializeObject(rule));
 
@@ -159,6 +159,7 @@ namespace SharedLogicUtils.Tests
             Assert.Equal(CardFilterType.AceSpec, again.cardFilter);
             Assert.Equal(DeckValidState.TooManyCards, again.failReason);
             Assert.Equal(new[] { "fire-1" }, again.idFilters);
+            Assert.Equal(new[] { "water-2" }, again.idMask);
             Assert.Equal("max_two", again.ruleLocID);
             Assert.Equal(2, again.count);
         }

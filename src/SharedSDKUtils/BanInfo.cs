@@ -28,6 +28,9 @@ namespace SharedSDKUtils
             if (ReferenceEquals(this, other))
                 return true;
 
+            if (banList == null || other.banList == null)
+                return banList == other.banList && format == other.format;
+
             if (banList.Count != other.banList.Count)
                 return false;
 

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 
 namespace SharedSDKUtils
 {
+#if !CLIENT_CODE
     public class LoadBoardStateData
     {
         public LoadBoardStateLocation location;
@@ -29,4 +30,5 @@ namespace SharedSDKUtils
             return result;
         }
     }
+#endif
 }

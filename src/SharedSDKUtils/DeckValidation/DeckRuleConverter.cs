@@ -88,6 +88,7 @@ namespace SharedSDKUtils.DeckValidation
             var idFiltersArray = jObject.Value<JArray>(nameof(DeckRule.idFilters));
             // A missing or null array leaves idFilters null.
             deckRule.idFilters = idFiltersArray?.Values<string>()?.ToList();
+            deckRule.idMask = jObject.Value<JArray>(nameof(DeckRule.idMask))?.Values<string>()?.ToList();
 
             var filteredCardsArray = jObject.Value<JArray>(nameof(DeckRule.filteredCards));
             deckRule.filteredCards = filteredCardsArray?.ToObject<List<List<string>>>();

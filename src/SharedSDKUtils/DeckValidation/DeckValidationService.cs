@@ -133,12 +133,12 @@ namespace SharedSDKUtils.DeckValidation
                 else if (ownedCards[card.Key] < card.Value)
                 {
                     // Reports only the shortfall, for example 4 in the deck with 1 owned gives an
-                    // offendingCount of 3. It still uses the CardNotOwned code.
+                    // offendingCount of 3.
                     entries.Add(new DeckErrorEntry
                     {
                         archetypeIdCollection = new DeckErrorArchetypeIdCollection(cardDataRow),
                         offendingCount = card.Value - ownedCards[card.Key],
-                        error = DeckValidState.CardNotOwned
+                        error = DeckValidState.NotEnoughOwned
                     });
                 }
             }
