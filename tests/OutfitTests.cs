@@ -51,6 +51,7 @@ namespace SharedLogicUtils.Tests
             var outfit = FullOutfit();
 
             var data = outfit.ToData();
+            data.version = 5;
             var back = (Outfit)new Outfit().FromData(data, null);
             var clone = Outfit.DeepClone(back);
             clone.customizations[AvatarCustomizationType.Hats] = "hat_f_1";
@@ -60,6 +61,7 @@ namespace SharedLogicUtils.Tests
             Assert.Equal(AvatarLookType.Female, back.look);
             Assert.Equal(outfit.customizations, back.customizations);
             Assert.Equal(Outfit.ITEM_NONE, back.customizations[AvatarCustomizationType.Hats]);
+            Assert.Equal(5, clone.collectionVersion);
         }
 
         [Fact]
@@ -141,7 +143,7 @@ namespace SharedLogicUtils.Tests
             Assert.Null(HairData.FromFormattedString("1-2").id);
             Assert.Equal(0.5f, FrameData.FromFormattedString(frame.ToFormattedString()).frameR);
             Assert.Equal(0, FrameData.FromFormattedString("1-2-3").frameR);
-            Assert.Equal("10-20-0-0", colour.ToRGBAString());
+            Assert.Equal("10-20-0-255", colour.ToRGBAString());
             Assert.Equal("1-2-3", ColorData.FromRGBAString("1-2-3-4").ToRGBString());
         }
     }

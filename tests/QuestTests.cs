@@ -85,6 +85,12 @@ namespace SharedLogicUtils.Tests
             {
                 DateTimeProvider.TimeTravelOffset = TimeSpan.Zero;
             }
+
+            reroll.questTimeLimitInMilliseconds = 0;
+            Assert.Equal(QuestIsRerollableStatus.IsRerollable, Utils.GetIsRerollable(reroll));
+#pragma warning disable CS0618
+            Assert.True(reroll.GetIsRerollable());
+#pragma warning restore CS0618
         }
 
         [Fact]

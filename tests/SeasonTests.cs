@@ -46,7 +46,7 @@ namespace SharedLogicUtils.Tests
             };
 
             Assert.Equal("silver-2", season.GetRankByEXP(350).rankName);
-            Assert.Equal("bronze-1", season.GetRankByEXP(500).rankName);
+            Assert.Equal("silver-2", season.GetRankByEXP(500).rankName);
             Assert.Equal("bronze", season.GetLeagueByEXP(150));
             Assert.Equal(110u, season.GetNewSeasonExp(350));
             Assert.Equal(2u, season.GetSeasonEndRankLoss(350));
@@ -65,6 +65,7 @@ namespace SharedLogicUtils.Tests
             var ladder = next.leagueRankContent;
 
             Assert.Equal("silver-2", ladder.GetRankByEXP(350).rankName);
+            Assert.Equal("silver-2", ladder.GetRankByEXP(500).rankName);
             Assert.Equal(4u, ladder.GetLeagueTierByEXP(350));
             Assert.Equal(110u, ladder.GetNewSeasonExp(350));
             Assert.Equal(100u, ladder.GetNewSeasonExp(150));
@@ -79,6 +80,7 @@ namespace SharedLogicUtils.Tests
             var season = new Progression.DataObjects.SeasonData { leagueData = ProgressionLeagues().ToArray() };
 
             Assert.Equal("silver-2-chest", season.GetRankByEXP(350).reward.name);
+            Assert.Equal("silver-2-chest", season.GetRankByEXP(500).reward.name);
             Assert.Equal("silver", season.GetLeagueByEXP(350));
             Assert.Equal(110u, season.GetNewSeasonExp(350));
             Assert.Equal(1u, season.GetSeasonEndRankLoss(250));
@@ -90,6 +92,7 @@ namespace SharedLogicUtils.Tests
             var content = new Progression.ConfigContent.LeagueConfigContent(new Progression.ConfigContent.LeagueConfigContent { leagueData = ProgressionLeagues() });
 
             Assert.Equal("silver-2-chest", content.GetRankByEXP(350).reward.name);
+            Assert.Equal("silver-2-chest", content.GetRankByEXP(500).reward.name);
             Assert.Equal("silver", content.GetLeagueDataByEXP(350).leagueName);
             Assert.Equal(110u, content.GetNewSeasonExp(350, 0));
             Assert.Equal(131u, content.DetermineExpScaling(350, 800));
@@ -151,6 +154,9 @@ namespace SharedLogicUtils.Tests
             Assert.Equal(2, stats.GetStat<long>(TrackedStatType.HighestWinStreak));
             Assert.Equal(1, stats.GetStat<int>(TrackedStatType.TotalLosses));
             Assert.Equal(5, TrackedStats.CalculateSoftCurrency(beforeLoss, stats, false));
+            var fresh = new TrackedStats();
+            fresh.ApplyDelta(new TrackedStats(Player(1, 1), won: false));
+            Assert.Equal(0, fresh.GetStat<int>(TrackedStatType.CurrentWinStreak));
             Assert.NotEqual(beforeLoss, stats);
             Assert.Equal(stats, new TrackedStats(stats));
 

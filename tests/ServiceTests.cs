@@ -95,6 +95,7 @@ namespace SharedLogicUtils.Tests
             Assert.Equal("7: bad", new RainierResponse { error = 7, message = "bad" }.ToString());
             Assert.Equal(rank, JsonConvert.DeserializeObject<SeasonRankQueryResponse>(JsonConvert.SerializeObject(rank)));
             Assert.NotEqual(rank, new SeasonRankQueryResponse { exp = 10 });
+            Assert.NotEqual(new SeasonRankQueryResponse { exp = 10 }, rank);
             Assert.StartsWith("exp:10\n", rank.ToString());
             Assert.Equal(new GiftQueryResponse { claimedGiftValues_V_1_0 = new List<string> { "a" } }, new GiftQueryResponse { claimedGiftValues_V_1_0 = new List<string> { "a" } });
             Assert.Equal("claimedGiftValues_V_1_0:a,b", new GiftQueryResponse { claimedGiftValues_V_1_0 = new List<string> { "a", "b" } }.ToString());

@@ -90,7 +90,8 @@ namespace SharedLogicUtils.DataTypes
             {
                 customizations = new Dictionary<AvatarCustomizationType, string>(sourceOutfit.customizations),
                 id = sourceOutfit.id,
-                look = sourceOutfit.look
+                look = sourceOutfit.look,
+                collectionVersion = sourceOutfit.collectionVersion
             };
         }
 

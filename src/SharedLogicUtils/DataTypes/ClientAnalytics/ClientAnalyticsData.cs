@@ -47,8 +47,8 @@ namespace SharedLogicUtils.DataTypes.ClientAnalytics
 		public string ptcsGuid = "";
 
 		/// <summary>
-		/// Each string field is compared with Equals, so a null field on other throws; ppID uses
-		/// value equality. GetHashCode is not overridden to match.
+		/// Each field is compared by value, and a null field equals only null. GetHashCode is not
+		/// overridden to match.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
@@ -57,7 +57,7 @@ namespace SharedLogicUtils.DataTypes.ClientAnalytics
 			{
 				return false;
 			}
-			return other.ppID.Equals(ppID) && other.skuID.Equals(skuID) && other.locale.Equals(locale) && other.clientSessionID.Equals(clientSessionID) && other.platformSessionID.Equals(platformSessionID) && other.idfv.Equals(idfv) && other.deviceID.Equals(deviceID) && other.deviceType.Equals(deviceType) && other.deviceOS.Equals(deviceOS) && other.ptcsGuid.Equals(ptcsGuid);
+			return other.ppID.Equals(ppID) && Equals(other.skuID, skuID) && Equals(other.locale, locale) && Equals(other.clientSessionID, clientSessionID) && Equals(other.platformSessionID, platformSessionID) && Equals(other.idfv, idfv) && Equals(other.deviceID, deviceID) && Equals(other.deviceType, deviceType) && Equals(other.deviceOS, deviceOS) && Equals(other.ptcsGuid, ptcsGuid);
 		}
 	}
 }

@@ -80,8 +80,8 @@ namespace SharedLogicUtils.DataTypes.Quest
             
             logger?.Log($"{this}.{nameof(GetIsRerollable)}() {nameof(isReroll)}=true");
 
-            // A reroll with an unreadable offer date is treated as rerollable again.
-            if (!DateTime.TryParse(questOfferedDate, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime offerTime))
+            // A reroll with no time limit or an unreadable offer date is treated as rerollable again.
+            if (questTimeLimitInMilliseconds <= 0 || !DateTime.TryParse(questOfferedDate, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime offerTime))
             {
                 return true;
             }

@@ -101,8 +101,8 @@ namespace SharedLogicUtils.DataTypes.Quest
 			}
 			if (pData.isReroll)
 			{
-				// An unparsable offered date allows the reroll rather than blocking it.
-				if (!DateTime.TryParse(pData.questOfferedDate, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime date))
+				// No time limit or an unparsable offered date allows the reroll rather than blocking it.
+				if (pData.questTimeLimitInMilliseconds <= 0 || !DateTime.TryParse(pData.questOfferedDate, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime date))
 				{
 					return QuestIsRerollableStatus.IsRerollable;
 				}

@@ -36,15 +36,16 @@ namespace SharedLogicUtils.DataTypes.Quest
 			for (int i = 0; i < pSlots.Count; i++)
 			{
 				QuestSlotDefinition pQuestSlotDefinition = pSlots[i];
-				result |= IsSlotValid(pQuestSlotDefinition, pStringBuilder,$"{pOptIndent}Slot at index {i} : ");
-				// This tests the flags gathered so far, not just this slot's. After one null slot
-				// or null metadata, no later slot is checked for duplicate ordinals.
+				QuestSlotValidatorResult slotResult = IsSlotValid(pQuestSlotDefinition, pStringBuilder,$"{pOptIndent}Slot at index {i} : ");
+				result |= slotResult;
+				// This tests this slot's own flags, so a null slot or null metadata skips only
+				// that slot's duplicate check.
 				const QuestSlotValidatorResult resultsThatIndicateBadMetadataObjectToTestFor = 
 					QuestSlotValidatorResult.SlotIsNull |
 					QuestSlotValidatorResult.MetadataIsNull;
 
 				//if valid we can safely test it for duplicates
-				if ((result & resultsThatIndicateBadMetadataObjectToTestFor) == 0)
+				if ((slotResult & resultsThatIndicateBadMetadataObjectToTestFor) == 0)
 				{
 					if (duplicateOrdinalChecker.ContainsKey(pQuestSlotDefinition.questSlotMetadataId.ordinal))
 					{

@@ -113,11 +113,11 @@ namespace SharedLogicUtils.source.DataTypes
         }
         
         /// <summary>
-        /// Alpha is appended as 0, so colours read from an RGB string are fully transparent.
+        /// Alpha is appended as 255, so colours read from an RGB string are fully opaque.
         /// </summary>
         public static ColorData FromRGBString(string rgbString)
         {
-            return FromRGBAString($"{rgbString}-0");
+            return FromRGBAString($"{rgbString}-255");
         }
 
         public static ColorData FromRGBAString(string rgbString)

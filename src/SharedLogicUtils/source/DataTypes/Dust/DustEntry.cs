@@ -42,13 +42,13 @@ namespace SharedLogicUtils.source.DataTypes.Dust
         }
         
         /// <summary>
-        /// Appends ignoredItems rather than replacing them, so calling this twice duplicates the
-        /// entries.
+        /// Replaces ignoredItems with the copy's entries.
         /// </summary>
         public void CopyFrom(DustValueType copy)
         {
             dustValue = copy.dustValue;
             max = copy.max;
+            ignoredItems.Clear();
             ignoredItems.AddRange(copy.ignoredItems);
         }
     }

@@ -103,9 +103,9 @@ namespace SharedLogicUtils.source.DataTypes.PlayerStats
                         isFirstWinOfDay = ModifyStat(keyValuePair.Key, keyValuePair.Value);
                         break;
                     case TrackedStatType.TotalWins:
-                        // The delta holds 1 for a win and 0 for a loss. Adding 0 returns false, so
-                        // the flag is true only on a win.
-                        wonGame = ModifyStat(keyValuePair.Key, keyValuePair.Value);
+                        // The delta holds 1 for a win and 0 for a loss. A loss can still add a
+                        // missing key, so the delta's value decides the flag.
+                        wonGame = ModifyStat(keyValuePair.Key, keyValuePair.Value) && delta.GetStat<int>(keyValuePair.Key) != 0;
                         break;
 
                     // These do not and can be ignored safely.

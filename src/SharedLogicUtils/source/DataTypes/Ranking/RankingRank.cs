@@ -174,10 +174,10 @@ namespace SharedLogicUtils.source.DataTypes.Ranking
             uint lastExpLimit = 0;
             RankData dir = leagueData[0].rankData[0];
 
-            // Exp above the top rank limit is reset to 0 before the scan.
+            // Exp above the top rank limit is held at that limit before the scan.
             if (currentExp > leagueData[leagueData.Length - 1].rankData[leagueData[leagueData.Length - 1].rankData.Length - 1].expLimit)
             {
-                currentExp = 0;
+                currentExp = leagueData[leagueData.Length - 1].rankData[leagueData[leagueData.Length - 1].rankData.Length - 1].expLimit;
             }
 
             foreach (LeagueData league in leagueData)

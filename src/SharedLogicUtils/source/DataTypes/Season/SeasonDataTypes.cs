@@ -469,11 +469,11 @@ namespace SharedLogicUtils.source.DataTypes.Season
             uint lastExpLimit = 0;
             RankData dir = leagueData[0].rankData[0];
 
-            // Exp above the top limit is treated as 0, so such a player resolves to the first
-            // accepted rank rather than the top one.
+            // Exp above the top limit is held at that limit, so such a player resolves to the top
+            // rank.
             if (currentExp > leagueData[leagueData.Count - 1].rankData[leagueData[leagueData.Count - 1].rankData.Count - 1].expLimit)
             {
-                currentExp = 0;
+                currentExp = leagueData[leagueData.Count - 1].rankData[leagueData[leagueData.Count - 1].rankData.Count - 1].expLimit;
             }
 
             foreach (LeagueData league in leagueData)

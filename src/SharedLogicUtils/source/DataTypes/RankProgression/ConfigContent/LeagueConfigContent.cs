@@ -185,10 +185,10 @@ namespace SharedLogicUtils.source.DataTypes.RankProgression.ConfigContent
             RankData rankData = league.rankData[0];
             
             
-            //resets the exp if the player is past the top of the ladder
+            //holds the exp at the top of the ladder if the player is past it
             if (currentExp > leagueData[leagueData.Count - 1].rankData[^1].expLimit)
             {
-                currentExp = 0;
+                currentExp = leagueData[leagueData.Count - 1].rankData[^1].expLimit;
             }
 
             foreach (LeagueData leagueD in leagueData)

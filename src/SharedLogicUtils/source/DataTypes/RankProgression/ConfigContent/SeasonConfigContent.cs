@@ -43,6 +43,7 @@ namespace SharedLogicUtils.source.DataTypes.RankProgression.ConfigContent
             seasonID = pID;
             bannerAssetName = copy.bannerAssetName;
             endDate = copy.endDate;
+            seasonTitleDate = copy.seasonTitleDate;
             seasonRewardsConfigContent = new SeasonRewardsConfigContent(copy.seasonRewardsConfigContent);
             leagueConfigContent = new LeagueConfigContent(copy.leagueConfigContent);
             rankConfigContent = new RankConfigContent(copy.rankConfigContent);

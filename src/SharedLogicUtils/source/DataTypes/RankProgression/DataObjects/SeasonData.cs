@@ -124,10 +124,10 @@ namespace SharedLogicUtils.source.DataTypes.RankProgression.DataObjects
             uint checkingExpBarrier = 0;
             RankData rankData = leagueData[0].rankData[0];
 
-            //resets the exp if the player is past the top of the ladder
+            //holds the exp at the top of the ladder if the player is past it
             if (currentExp > leagueData[^1].rankData[^1].expLimit)
             {
-                currentExp = 0;
+                currentExp = leagueData[^1].rankData[^1].expLimit;
             }
 
             foreach (LeagueData league in leagueData)

@@ -30,6 +30,7 @@ namespace SharedLogicUtils.source.Services.Query.Responses
                 this.status = other.status;
                 this.message = other.message;
                 this.updatedQuests = other.updatedQuests;
+                this.updatedQuestSlots = other.updatedQuestSlots;
                 this.currencyGranted = other.currencyGranted;
                 this.expansionChallengeProfileData = other.expansionChallengeProfileData;
             }

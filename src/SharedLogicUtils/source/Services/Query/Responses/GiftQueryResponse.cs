@@ -9,13 +9,17 @@ namespace SharedLogicUtils.source.Services.Query.Responses
 
         public override string ToString()
         {
-            return $"claimedGiftValues_V_1_0:{string.Join(",", claimedGiftValues_V_1_0)}";
+            return $"claimedGiftValues_V_1_0:{string.Join(",", claimedGiftValues_V_1_0 ?? new List<string>())}";
         }
 
         public override bool Equals(object obj)
         {
             GiftQueryResponse gqr = obj as GiftQueryResponse;
             if (gqr == null)
+            {
+                return false;
+            }
+            if ((claimedGiftValues_V_1_0 == null) != (gqr.claimedGiftValues_V_1_0 == null))
             {
                 return false;
             }

@@ -44,9 +44,7 @@ namespace SharedLogicUtils.source.Services.Query.Responses
             var other = obj as SeasonRankQueryResponse;
 
             if (other == null) { return false; }
-            // A null prize list on this side and a non-null list on the other is not caught here,
-            // so the two compare equal on that field.
-            if ((claimedPrizeValues_V_1_0 != null) && (other.claimedPrizeValues_V_1_0 == null)) { return false; }
+            if ((claimedPrizeValues_V_1_0 == null) != (other.claimedPrizeValues_V_1_0 == null)) { return false; }
             if (claimedPrizeValues_V_1_0 != null)
             {
                 if (claimedPrizeValues_V_1_0.Count != other.claimedPrizeValues_V_1_0.Count) { return false; }
@@ -65,8 +63,7 @@ namespace SharedLogicUtils.source.Services.Query.Responses
             { return false; }
             if ((competitiveElo != null) && (other.competitiveElo != null))
             {
-                // Only this side's keys are checked, so if other has extra GameMode entries the
-                // two still compare equal.
+                if (competitiveElo.Count != other.competitiveElo.Count) { return false; }
                 foreach (KeyValuePair<GameMode, uint> kvp in competitiveElo)
                 {
                     if (!other.competitiveElo.TryGetValue(kvp.Key, out var value) || (kvp.Value != value))
