@@ -99,10 +99,15 @@ namespace SharedLogicUtils.Tests
             {
                 new BinaryFormatter().Serialize(file, new List<string> { "a" });
             }
+            using (var file = File.Create(Path.Combine(folder, "text.bin")))
+            {
+                new BinaryFormatter().Serialize(file, "a");
+            }
 #pragma warning restore SYSLIB0011
             File.WriteAllText(Path.Combine(folder, "versions_0.0.json"),
                 "{\"id\":\"versions_0.0\",\"values\":[{\"keyName\":\"current\",\"dates\":{\"from\":\"\"},\"isBinary\":true,\"file\":\"version.bin\"}," +
-                "{\"keyName\":\"names\",\"dates\":{\"from\":\"\"},\"isBinary\":true,\"file\":\"names.bin\"}]}");
+                "{\"keyName\":\"names\",\"dates\":{\"from\":\"\"},\"isBinary\":true,\"file\":\"names.bin\"}," +
+                "{\"keyName\":\"text\",\"dates\":{\"from\":\"\"},\"isBinary\":true,\"file\":\"text.bin\"}]}");
             var loader = LocalFileConfigLoader.CreateWithoutTimeTraveling(new FileSystem(), folder);
 
             var doc = await loader.GetDocumentAsync("versions_0.0");
@@ -114,6 +119,9 @@ namespace SharedLogicUtils.Tests
             Assert.Equal(42074, code);
             code = 0;
             Assert.False(doc.TryGetValue("names", out SemVer _, e => code = e.FirstError.code));
+            Assert.Equal(42074, code);
+            code = 0;
+            Assert.False(doc.TryGetValue("text", out SemVer _, e => code = e.FirstError.code));
             Assert.Equal(42074, code);
         }
 

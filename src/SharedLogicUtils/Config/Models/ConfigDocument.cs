@@ -104,7 +104,7 @@ namespace SharedLogicUtils.Config.Models
                         value = (T)bf.Deserialize(ms);
                     }
                 }
-                catch (SerializationException e)
+                catch (Exception e) when (e is SerializationException || e is InvalidCastException)
                 {
                     onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42074,
                         $"failed to deserialize key '{key}' into type '{typeof(T)}' \n{e.Message}"));
