@@ -1,0 +1,10 @@
+namespace SharedLogicUtils.source.FeatureFlags
+{
+    public class AllFeatureFlagsDisabled : IFeatureFlagIsEnabled
+    {
+        public bool IsFeatureEnabled(string featureName)
+        {
+            return false;
+        }
+    }
+}

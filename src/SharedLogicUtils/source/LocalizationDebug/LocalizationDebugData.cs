@@ -1,0 +1,6 @@
+namespace SharedLogicUtils.source.LocalizationDebug
+{
+    public class LocalizationDebugData
+    {
+    }
+}

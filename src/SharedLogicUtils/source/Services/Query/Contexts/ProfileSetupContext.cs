@@ -1,0 +1,7 @@
+namespace SharedLogicUtils.source.Services.Query.Contexts
+{
+    public class ProfileSetupContext
+    {
+        public ProfileSetupType type;
+    }
+}
