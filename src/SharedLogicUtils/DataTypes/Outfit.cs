@@ -209,7 +209,7 @@ namespace SharedLogicUtils.DataTypes
                         var errorResponse = new ErrorResponse();
                         errorResponse.errors.Add(new ServiceError
                         {
-                            code = 45098,
+                            code = ErrorResponseUtils.ERROR_MALFORMED_OUTFIT_COLLECTION_ENTRIES,
                             message = $"outfit has more than one item of type '{customizationType}'. collection is malformed."
                         });
                         onError?.Invoke(errorResponse);
@@ -309,14 +309,14 @@ namespace SharedLogicUtils.DataTypes
                 {
                     onError?.Invoke(
                         ErrorResponseUtils.GetErrorResponse(
-                        45099, ex.Message));
+                        ErrorResponseUtils.ERROR_MISMATCH_COLLECTION_TYPE, ex.Message));
                     return null;
                 }
                 catch (JsonSerializationException ex)
                 {
                     onError?.Invoke(
                         ErrorResponseUtils.GetErrorResponse(
-                        45099, ex.Message));
+                        ErrorResponseUtils.ERROR_MISMATCH_COLLECTION_TYPE, ex.Message));
                     return null;
                 }
             }
@@ -360,7 +360,7 @@ namespace SharedLogicUtils.DataTypes
                 ErrorResponse errorResponse = new ErrorResponse();
                 errorResponse.errors.Add(new ServiceError
                 {
-                    code = 42025,
+                    code = ErrorResponseUtils.ERROR_MALFORMED_OUTFIT_COLLECTION,
                     message = $"expected 5 comma separated values in outfit metadata but got {segments.Length}"
                 });
                 onError?.Invoke(errorResponse);
@@ -405,7 +405,7 @@ namespace SharedLogicUtils.DataTypes
             {
                 onError?.Invoke(
                     ErrorResponseUtils.GetErrorResponse(
-                    42025, $"{ex}"));
+                    ErrorResponseUtils.ERROR_MALFORMED_OUTFIT_COLLECTION, $"{ex}"));
                 return false;
             }
 

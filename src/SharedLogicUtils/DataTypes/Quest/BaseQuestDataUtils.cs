@@ -258,9 +258,9 @@ namespace SharedLogicUtils.DataTypes.Quest
 		/// </summary>
 		public DateTime CalculateEndOfTimePeriodForTime(BaseQuestData pData, DateTime pBaseTime)
 		{
-			long num = pData.questTimeLimitInMilliseconds * 10000L;
-			long num2 = pBaseTime.Ticks + OFFSET_TICKS;
-			return new DateTime(num2 - num2 % num + num - OFFSET_TICKS);
+			long periodTicks = pData.questTimeLimitInMilliseconds * TimeSpan.TicksPerMillisecond;
+			long shiftedTicks = pBaseTime.Ticks + OFFSET_TICKS;
+			return new DateTime(shiftedTicks - shiftedTicks % periodTicks + periodTicks - OFFSET_TICKS);
 		}
 
 		/// <summary>

@@ -54,7 +54,7 @@ namespace SharedLogicUtils.DataTypes.Quest
 					}
 					else
 					{
-						duplicateOrdinalChecker[pQuestSlotDefinition.questSlotMetadataId.ordinal] = (byte)1;
+						duplicateOrdinalChecker[pQuestSlotDefinition.questSlotMetadataId.ordinal] = 1;
 					}
 				}
 			}
@@ -135,12 +135,12 @@ namespace SharedLogicUtils.DataTypes.Quest
 			QuestSlotValidatorResult result = QuestSlotValidatorResult.IsValid;
 			for (int i = 0; i < baseQuestData.questGoalConditions.Count; i++)
 			{
-				QuestGoalCondition questGoalCondit = baseQuestData.questGoalConditions[i];
+				QuestGoalCondition questGoalCondition = baseQuestData.questGoalConditions[i];
 				// Only null conditions are passed on, so the only flag this loop can add is the
 				// null-entry one.
-				if (questGoalCondit == null)
+				if (questGoalCondition == null)
 				{
-					result |= IsGoalConditionValid(questGoalCondit, pStringBuilder, $"{pOptIndent}goal condition at index {i} : ");
+					result |= IsGoalConditionValid(questGoalCondition, pStringBuilder, $"{pOptIndent}goal condition at index {i} : ");
 				}
 			}
 

@@ -101,22 +101,22 @@ namespace SharedLogicUtils.source.DataTypes
         /// tolerance is not transitive, and no Equals or GetHashCode override is shown to match it.
         /// </summary>
         public static bool operator ==(ARGBColor self, ARGBColor other) {
-            bool bEquals = Math.Abs(self.a - other.a) < 0.001f;
+            bool aEquals = Math.Abs(self.a - other.a) < 0.001f;
             bool rEquals = Math.Abs(self.r - other.r) < 0.001f;
             bool gEquals = Math.Abs(self.g - other.g) < 0.001f;
-            bool bbEquals = Math.Abs(self.b - other.b) < 0.001f;
-            return bEquals && rEquals && gEquals && bbEquals;
+            bool bEquals = Math.Abs(self.b - other.b) < 0.001f;
+            return aEquals && rEquals && gEquals && bEquals;
         }
 
         /// <summary>
         /// This must stay the exact negation of the equality operator above.
         /// </summary>
         public static bool operator !=(ARGBColor self, ARGBColor other) {
-            bool bEquals = Math.Abs(self.a - other.a) < 0.001f;
+            bool aEquals = Math.Abs(self.a - other.a) < 0.001f;
             bool rEquals = Math.Abs(self.r - other.r) < 0.001f;
             bool gEquals = Math.Abs(self.g - other.g) < 0.001f;
-            bool bbEquals = Math.Abs(self.b - other.b) < 0.001f;
-            return !(bEquals && rEquals && gEquals && bbEquals);
+            bool bEquals = Math.Abs(self.b - other.b) < 0.001f;
+            return !(aEquals && rEquals && gEquals && bEquals);
         }
     }
 }

@@ -630,11 +630,11 @@ namespace SharedLogicUtils.source.DataTypes.Season
         /// </summary>
         public LeagueData GetLeagueData(string leagueName)
         {
-            foreach (LeagueData dirCol in leagueData)
+            foreach (LeagueData league in leagueData)
             {
-                if (dirCol.leagueName.ToLower() == leagueName.ToLower())
+                if (league.leagueName.ToLower() == leagueName.ToLower())
                 {
-                    return dirCol;
+                    return league;
                 }
             }
             return null;

@@ -54,17 +54,17 @@ namespace SharedLogicUtils.source.Services.Query.Contexts
         /// </summary>
         public override string ToString()
         {
-            string arg = "";
+            string setsText = "";
             if (sets != null)
             {
-                arg = string.Join(", ", sets);
+                setsText = string.Join(", ", sets);
             }
-            string arg2 = "";
+            string cardDatabaseConfigsText = "";
             if (cardDatabaseConfigs != null)
             {
-                arg2 = string.Join(", ", cardDatabaseConfigs);
+                cardDatabaseConfigsText = string.Join(", ", cardDatabaseConfigs);
             }
-            return base.ToString() + "\n" + $"{"gameplayType"}:{gameplayType}\n" + $"{"gameMode"}:{gameMode}\n" + "lobbyCode:" + lobbyCode + "\noutfitID:" + outfitID + "\ndeckID:" + deckID + "\ninviteGuid:" + inviteGuid + "\nsets:" + arg + "\ncardDatabaseConfigs:" + arg2 + "\n" + $"{"matchTime"}:{matchTime}\n" + $"{"useAutoSelect"}:{useAutoSelect}\n" + $"{"useMatchTimer"}:{useMatchTimer}\n" + $"{"useOperationTimer"}:{useOperationTimer}\n" + $"{"currentSeason"}:{currentSeason}\n" + "cardDataVersion:" + cardDataVersion + "\n";
+            return base.ToString() + "\n" + $"{nameof(gameplayType)}:{gameplayType}\n" + $"{nameof(gameMode)}:{gameMode}\n" + "lobbyCode:" + lobbyCode + "\noutfitID:" + outfitID + "\ndeckID:" + deckID + "\ninviteGuid:" + inviteGuid + "\nsets:" + setsText + "\ncardDatabaseConfigs:" + cardDatabaseConfigsText + "\n" + $"{nameof(matchTime)}:{matchTime}\n" + $"{nameof(useAutoSelect)}:{useAutoSelect}\n" + $"{nameof(useMatchTimer)}:{useMatchTimer}\n" + $"{nameof(useOperationTimer)}:{useOperationTimer}\n" + $"{nameof(currentSeason)}:{currentSeason}\n" + "cardDataVersion:" + cardDataVersion + "\n";
         }
     }
 }
