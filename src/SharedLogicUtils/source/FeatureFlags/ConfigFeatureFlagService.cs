@@ -6,6 +6,7 @@ using SharedLogicUtils.Config;
 using SharedLogicUtils.DataTypes;
 using SharedLogicUtils.source.Logging;
 using SharedLogicUtils.source.Logging.Implementations;
+using SharedLogicUtils.Utils;
 
 namespace SharedLogicUtils.source.FeatureFlags
 {
@@ -28,7 +29,7 @@ namespace SharedLogicUtils.source.FeatureFlags
         {
             try
             {
-                Dictionary<string, Dictionary<string, bool>> configValue = await _configLoader.GetValueAsync<Dictionary<string, Dictionary<string, bool>>>("feature-flags_0.0", "featureMap");
+                Dictionary<string, Dictionary<string, bool>> configValue = await _configLoader.GetValueAsync<Dictionary<string, Dictionary<string, bool>>>(FeatureFlag.FeatureFlagId, FeatureFlag.FeatureFlagKey);
                 SetFeatureFlagFromConfigValue(configValue, onError);
             }
             catch (Exception exception)
@@ -41,7 +42,7 @@ namespace SharedLogicUtils.source.FeatureFlags
         {
             try
             {
-                Dictionary<string, Dictionary<string, bool>> configValue = _configLoader.GetCachedValue<Dictionary<string, Dictionary<string, bool>>>("feature-flags_0.0", "featureMap");
+                Dictionary<string, Dictionary<string, bool>> configValue = _configLoader.GetCachedValue<Dictionary<string, Dictionary<string, bool>>>(FeatureFlag.FeatureFlagId, FeatureFlag.FeatureFlagKey);
                 SetFeatureFlagFromConfigValue(configValue, onError);
             }
             catch (Exception exception)
@@ -56,16 +57,16 @@ namespace SharedLogicUtils.source.FeatureFlags
         /// </summary>
         private void SetFeatureFlagFromConfigValue(Dictionary<string, Dictionary<string, bool>> configValue, Action<ErrorResponse> onError)
         {
-            if (configValue != null && configValue.TryGetValue("featureMap", out var value))
+            if (configValue != null && configValue.TryGetValue(FeatureFlag.FeatureFlagKey, out var featureMap))
             {
-                FeatureMap = value;
-                _logger?.Log("Loaded Feature Flags:\n" + string.Join("\n", FeatureMap.Select((KeyValuePair<string, bool> pair) => $"{pair.Key}: {pair.Value}")), LogFlag.Log);
+                FeatureMap = featureMap;
+                _logger?.Log("Loaded Feature Flags:\n" + string.Join("\n", FeatureMap.Select(pair => $"{pair.Key}: {pair.Value}")), LogFlag.Log);
                 return;
             }
             // Any failure leaves an empty map instead of null, so later IsFeatureEnabled calls
             // return false quietly instead of logging "not initialized".
             FeatureMap = new Dictionary<string, bool>();
-            onError?.Invoke(new ErrorResponse(42075, "Unable to get FeatureMap data from config doc"));
+            onError?.Invoke(new ErrorResponse(ErrorResponseUtils.ERROR_CONFIG_NO_DATA, "Unable to get FeatureMap data from config doc"));
             _logger?.Log("Unable to get FeatureMap data from config doc", LogFlag.Error);
         }
 
@@ -76,7 +77,7 @@ namespace SharedLogicUtils.source.FeatureFlags
         private void SetFeatureFlagOnException(Exception exception, Action<ErrorResponse> onError)
         {
             FeatureMap = new Dictionary<string, bool>();
-            onError?.Invoke(new ErrorResponse(42075, $"Failed to deserialize featureMap from cache:\n{exception}"));
+            onError?.Invoke(new ErrorResponse(ErrorResponseUtils.ERROR_CONFIG_NO_DATA, $"Failed to deserialize featureMap from cache:\n{exception}"));
             _logger?.Log($"Failed to deserialize featureMap from cache:\n{exception}", LogFlag.Error);
         }
     }

@@ -33,9 +33,9 @@ namespace SharedLogicUtils.source.FeatureFlags
                 _logger?.Log("FeatureMap has not been initialized", LogFlag.Error);
                 return false;
             }
-            if (FeatureMap.TryGetValue(featureName, out var value))
+            if (FeatureMap.TryGetValue(featureName, out var isEnabled))
             {
-                return value;
+                return isEnabled;
             }
             _logger?.Log("Feature flag does not exist for " + featureName, LogFlag.Log);
             return false;

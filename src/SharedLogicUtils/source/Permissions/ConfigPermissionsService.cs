@@ -7,6 +7,7 @@ using SharedLogicUtils.Config.Models;
 using SharedLogicUtils.DataTypes;
 using SharedLogicUtils.Loading;
 using SharedLogicUtils.source.Logging;
+using SharedLogicUtils.Utils;
 
 namespace SharedLogicUtils.source.Permissions
 {
@@ -16,7 +17,7 @@ namespace SharedLogicUtils.source.Permissions
 
         private readonly List<string> _permissionsMaps;
 
-        public static List<string> DefaultPermissionMaps = new List<string> { "DefaultPermissionsMap", "AModePermissionsMap", "BModePermissionsMap" };
+        public static List<string> DefaultPermissionMaps = new List<string> { PermissionsFlags.DefaultPermissionsMapName, PermissionsFlags.AModePermissionsMapName, PermissionsFlags.BModePermissionsMapName };
 
         public ConfigPermissionsService(IConfigLoader configLoader, ILogger logger, List<string> permissionsMaps)
             : base(logger)
@@ -36,25 +37,25 @@ namespace SharedLogicUtils.source.Permissions
             {
                 // The cast throws when the loader does not also implement IAsyncConfigDocLoader;
                 // the catch below then sets every map empty and reports one error per map.
-                ConfigDocument value = await ((IAsyncConfigDocLoader)_configLoader).GetDocumentAsync("permissions_0.0", onError);
+                ConfigDocument document = await ((IAsyncConfigDocLoader)_configLoader).GetDocumentAsync(PermissionsFlags.PermissionsId, onError);
                 foreach (string permissionsMap in _permissionsMaps)
                 {
-                    if (!value.TryGetValue<Dictionary<string, bool>>(permissionsMap, out var value2, onError))
+                    if (!document.TryGetValue<Dictionary<string, bool>>(permissionsMap, out var configValues, onError))
                     {
                         SetPermissionsFromConfigValue(permissionsMap, null, onError);
                     }
                     else
                     {
-                        SetPermissionsFromConfigValue(permissionsMap, value2, onError);
+                        SetPermissionsFromConfigValue(permissionsMap, configValues, onError);
                     }
                 }
             }
-            catch (Exception arg)
+            catch (Exception exception)
             {
-                foreach (string permissionsMap2 in _permissionsMaps)
+                foreach (string permissionsMap in _permissionsMaps)
                 {
-                    string arg2 = $"Failed to deserialize PermissionsMap from config doc async:\n{arg}";
-                    SetPermissionsOnError(permissionsMap2, onError, arg2);
+                    string message = $"Failed to deserialize PermissionsMap from config doc async:\n{exception}";
+                    SetPermissionsOnError(permissionsMap, onError, message);
                 }
             }
         }
@@ -68,17 +69,17 @@ namespace SharedLogicUtils.source.Permissions
         {
             try
             {
-                foreach (KeyValuePair<string, Dictionary<string, bool>> cachedValue in _configLoader.GetCachedValues<Dictionary<string, bool>>("permissions_0.0", _permissionsMaps, onError))
+                foreach (KeyValuePair<string, Dictionary<string, bool>> cachedValue in _configLoader.GetCachedValues<Dictionary<string, bool>>(PermissionsFlags.PermissionsId, _permissionsMaps, onError))
                 {
                     SetPermissionsFromConfigValue(cachedValue.Key, cachedValue.Value, onError);
                 }
             }
-            catch (Exception arg)
+            catch (Exception exception)
             {
                 foreach (string permissionsMap in _permissionsMaps)
                 {
-                    string arg2 = $"Failed to deserialize PermissionsMap from cache:\n{arg}";
-                    SetPermissionsOnError(permissionsMap, onError, arg2);
+                    string message = $"Failed to deserialize PermissionsMap from cache:\n{exception}";
+                    SetPermissionsOnError(permissionsMap, onError, message);
                 }
             }
         }
@@ -91,10 +92,10 @@ namespace SharedLogicUtils.source.Permissions
         {
             if (configValues != null)
             {
-                base.PermissionsMap[configKey] = configValues;
+                PermissionsMap[configKey] = configValues;
                 // Logs every loaded map, not just the one set here, so each successive load
                 // repeats the earlier maps' contents.
-                _logger?.Log("Loaded Permissions:\n" + string.Join("\n", base.PermissionsMap.Select((KeyValuePair<string, IReadOnlyDictionary<string, bool>> pair) => pair.Key + ": {\n" + string.Join("\n", pair.Value.Select((KeyValuePair<string, bool> p) => $"{p.Key}: {p.Value}")) + "\n}")), LogFlag.Log);
+                _logger?.Log("Loaded Permissions:\n" + string.Join("\n", PermissionsMap.Select(pair => pair.Key + ": {\n" + string.Join("\n", pair.Value.Select(p => $"{p.Key}: {p.Value}")) + "\n}")), LogFlag.Log);
                 return;
             }
             string message = "Unable to get PermissionsMap data from config doc";
@@ -105,8 +106,8 @@ namespace SharedLogicUtils.source.Permissions
         {
             // An empty map instead of a removed key lets HasPermission find the map and fall back
             // to the default map for each permission.
-            base.PermissionsMap[configKey] = new Dictionary<string, bool>();
-            onError?.Invoke(new ErrorResponse(42075, message));
+            PermissionsMap[configKey] = new Dictionary<string, bool>();
+            onError?.Invoke(new ErrorResponse(ErrorResponseUtils.ERROR_CONFIG_NO_DATA, message));
             _logger?.Log(message, LogFlag.Error);
         }
     }

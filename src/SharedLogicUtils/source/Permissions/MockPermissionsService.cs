@@ -11,35 +11,35 @@ namespace SharedLogicUtils.source.Permissions
         private IReadOnlyDictionary<string, bool> _defaultFeatureMap = new Dictionary<string, bool>
         {
             {
-                "PurchasePromoItems",
+                PermissionsFlags.PurchasePromoItems,
                 false
             },
             {
-                "NewsPages",
+                PermissionsFlags.NewsPages,
                 false
             },
             {
-                "CustomerSupport",
+                PermissionsFlags.CustomerSupport,
                 false
             },
             {
-                "VisitForum",
+                PermissionsFlags.VisitForum,
                 false
             },
             {
-                "AcceptTOS",
+                PermissionsFlags.AcceptTOS,
                 false
             },
             {
-                "DaldedorWebsite",
+                PermissionsFlags.DaldedorWebsite,
                 false
             },
             {
-                "RankedMatchmaking",
+                PermissionsFlags.RankedMatchmaking,
                 false
             },
             {
-                "FileBugReport",
+                PermissionsFlags.FileBugReport,
                 false
             }
         };
@@ -51,10 +51,7 @@ namespace SharedLogicUtils.source.Permissions
         public MockPermissionsService(Dictionary<string, bool> overrideDefaultMap = null)
             : base(new ConsoleLogger())
         {
-            Dictionary<string, IReadOnlyDictionary<string, bool>> permissionsMap = base.PermissionsMap;
-            string key = "DefaultPermissionsMap";
-            IReadOnlyDictionary<string, bool> overrideMap = overrideDefaultMap;
-            permissionsMap.Add(key, overrideMap ?? _defaultFeatureMap);
+            PermissionsMap.Add(PermissionsFlags.DefaultPermissionsMapName, overrideDefaultMap ?? _defaultFeatureMap);
         }
 
         public override Task DownloadPermissionsAsync(Action<ErrorResponse> onError = null)

@@ -28,7 +28,7 @@ namespace SharedLogicUtils.source.Permissions
         /// returns the default map's value, and if the default map lacks it too the result is false
         /// with an error logged.
         /// </summary>
-        public bool HasPermission(string permission, string mapName = "DefaultPermissionsMap")
+        public bool HasPermission(string permission, string mapName = PermissionsFlags.DefaultPermissionsMapName)
         {
             if (PermissionsMap == null)
             {
@@ -37,20 +37,20 @@ namespace SharedLogicUtils.source.Permissions
             }
             // A missing map name returns false at once and does not fall back to the default map;
             // only a missing permission inside an existing map does.
-            if (!PermissionsMap.TryGetValue(mapName, out var value))
+            if (!PermissionsMap.TryGetValue(mapName, out var permissions))
             {
                 _logger?.Log("PermissionsMap does not contain a map name of " + mapName, LogFlag.Error);
                 return false;
             }
-            if (value.TryGetValue(permission, out var value2))
+            if (permissions.TryGetValue(permission, out var hasPermission))
             {
-                return value2;
+                return hasPermission;
             }
             // The recursion stops after one step because the fallback call passes the default map
             // name, which takes the final branch on a second miss.
-            if (mapName != "DefaultPermissionsMap")
+            if (mapName != PermissionsFlags.DefaultPermissionsMapName)
             {
-                return HasPermission(permission, "DefaultPermissionsMap");
+                return HasPermission(permission, PermissionsFlags.DefaultPermissionsMapName);
             }
             _logger?.Log("Unknown permission " + permission + " requested. Returning false.", LogFlag.Error);
             return false;
