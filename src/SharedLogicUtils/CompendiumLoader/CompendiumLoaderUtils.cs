@@ -1,4 +1,5 @@
 using System;
+using SharedLogicUtils.Config;
 using SharedLogicUtils.source.DataTypes;
 using SharedLogicUtils.source.DataTypes.BattleBox;
 
@@ -24,7 +25,7 @@ namespace SharedLogicUtils.CompendiumLoader
             )
                 return itemType;
 
-            if (compendiumLoader.TryGetGuid("deck-customization-compendium_0.0", clientId, out guid))
+            if (compendiumLoader.TryGetGuid(ConfigUtils.DOC_COMPENDIUM_DECK_CUSTOMIZATION, clientId, out guid))
             {
                 switch (clientId.ToLower().Substring(0,2))
                 {
@@ -33,13 +34,13 @@ namespace SharedLogicUtils.CompendiumLoader
                     case SleevePrefix: return ItemData.ItemType.Sleeve;
                 }
             }
-            if (compendiumLoader.TryGetGuid("avatar-compendium_0.0", clientId, out guid))
+            if (compendiumLoader.TryGetGuid(ConfigUtils.DOC_COMPENDIUM_AVATAR, clientId, out guid))
                 return ItemData.ItemType.Avatar;
             if (compendiumLoader.TryGetGuid(BattleBoxConfig.DOC_COMPENDIUM, clientId, out guid)) 
                 return ItemData.ItemType.BattleBox;
-            if (compendiumLoader.TryGetGuid("booster-compendium_0.0", clientId, out guid))
+            if (compendiumLoader.TryGetGuid(ConfigUtils.DOC_COMPENDIUM_BOOSTER, clientId, out guid))
                 return ItemData.ItemType.Booster;
-            if (compendiumLoader.TryGetGuid("card-compendium", clientId, out guid))
+            if (compendiumLoader.TryGetGuid(ConfigUtils.DOC_COMPENDIUM_CARD, clientId, out guid))
                 return ItemData.ItemType.Card;
 
             return ItemData.ItemType.None;

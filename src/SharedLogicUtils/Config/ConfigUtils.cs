@@ -123,22 +123,22 @@ namespace SharedLogicUtils.Config
 
 		public const string VERSION_FRONTEND_CAROUSEL_CUSTOMIZATIONS = "0.0";
 
-		private const string JSON_FIlE_EXTENSION = ".json";
+		private const string JSON_FILE_EXTENSION = ".json";
 
 		private const string JSON_FILE_WILDCARD = "*.json";
 
-		public static string VersionedGiftsDoc => GetDocumentID("gifts", "0.0");
+		public static string VersionedGiftsDoc => GetDocumentID(DOC_GIFTS, VERSION_GIFTS);
 
 		public static Tuple<string, string> SplitDocumentNameAndVersion(string documentNameAndVersion)
 		{
 			// Splits at the last underscore, so names that themselves contain underscores stay
 			// whole: "season_current_0.0" gives ("season_current", "0.0").
-			int num = documentNameAndVersion.LastIndexOf('_');
+			int separatorIndex = documentNameAndVersion.LastIndexOf('_');
 			// A trailing underscore or no underscore at all falls through, so "gifts_" yields
 			// ("gifts_", "0.0") rather than an empty version.
-			if (num > -1 && num + 1 < documentNameAndVersion.Length)
+			if (separatorIndex > -1 && separatorIndex + 1 < documentNameAndVersion.Length)
 			{
-				return new Tuple<string, string>(documentNameAndVersion.Substring(0, num), documentNameAndVersion.Substring(num + 1));
+				return new Tuple<string, string>(documentNameAndVersion.Substring(0, separatorIndex), documentNameAndVersion.Substring(separatorIndex + 1));
 			}
 			// Input without a usable version is taken as version "0.0", the same default the
 			// document constants use.
@@ -152,14 +152,14 @@ namespace SharedLogicUtils.Config
 
 		public static string GetSetCompendiumID(string set)
 		{
-			return GetDocumentID(set + "-compendium", "0.0");
+			return GetDocumentID(set + "-compendium", VERSION_COMPENDIUM_SET);
 		}
 
 		public static string GetCardDatabaseID(string set, string locale)
 		{
 			// The "_0_" segment sits inside the document name, so set "core" with locale "en"
 			// gives "card-database-core_0_en_0.0".
-			return GetDocumentID("card-database-" + set + "_0_" + locale, "0.0");
+			return GetDocumentID("card-database-" + set + "_0_" + locale, VERSION_CARD_DATABASE);
 		}
 
 		public static string GetSeasonKey(uint season)
@@ -191,7 +191,7 @@ namespace SharedLogicUtils.Config
 			List<string> names = new List<string>();
 			// A missing manifest value comes back as null, which is returned as an empty list
 			// rather than an error.
-			List<string> cdt = await configLoader.GetValueAsync<List<string>>("card-databases-manifest_0.0", "card-databases-manifest", null);
+			List<string> cdt = await configLoader.GetValueAsync<List<string>>(DOC_CARD_DATABASE_MANIFEST, KEY_CARD_DATABASE_MANIFEST, null);
 			if (cdt == null)
 			{
 				return names;
@@ -207,12 +207,12 @@ namespace SharedLogicUtils.Config
 		{
 			// Loads the manifest first so the cached copy read next is current; the cast throws if
 			// the loader does not also implement IAsyncConfigDocLoader.
-			await ((IAsyncConfigDocLoader)configLoader).GetDocumentAsync("card-databases-manifest_0.0", delegate(ErrorResponse response)
+			await ((IAsyncConfigDocLoader)configLoader).GetDocumentAsync(DOC_CARD_DATABASE_MANIFEST, delegate(ErrorResponse response)
 			{
 			});
 			// Errors from both calls are swallowed by the empty handlers, so a failed load shows
 			// up only in what the cached document holds.
-			return configLoader.GetCachedDocument("card-databases-manifest_0.0", delegate(ErrorResponse response)
+			return configLoader.GetCachedDocument(DOC_CARD_DATABASE_MANIFEST, delegate(ErrorResponse response)
 			{
 			}).revision;
 		}
@@ -258,7 +258,7 @@ namespace SharedLogicUtils.Config
 			if (Directory.Exists(configCacheFolder))
 			{
 				// Only top-level .json files are read; subfolders are not searched.
-				string[] files = Directory.GetFiles(configCacheFolder, "*.json");
+				string[] files = Directory.GetFiles(configCacheFolder, JSON_FILE_WILDCARD);
 				foreach (string file in files)
 				{
 					try
@@ -295,7 +295,7 @@ namespace SharedLogicUtils.Config
 				string json = JsonConvert.SerializeObject(config, SerializeResolver.settings);
 				// The file name is the document id, so saving again overwrites the earlier copy
 				// and LoadAllConfigsFromDisk finds it by the .json pattern.
-				File.WriteAllText(Path.Combine(configCacheFolder, config.id + ".json"), json);
+				File.WriteAllText(Path.Combine(configCacheFolder, config.id + JSON_FILE_EXTENSION), json);
 			}
 			catch (Exception exception)
 			{
@@ -317,16 +317,16 @@ namespace SharedLogicUtils.Config
 			}
 			try
 			{
-				string text = File.ReadAllText(file);
+				string json = File.ReadAllText(file);
 				Console.WriteLine("reading json for '" + file + "'");
-				ConfigDocumentList configDocumentList2 = JsonConvert.DeserializeObject<ConfigDocumentList>(text);
+				ConfigDocumentList configDocumentList = JsonConvert.DeserializeObject<ConfigDocumentList>(json);
 				// A file holding JSON without a documents field still gives a usable empty
 				// dictionary.
-				if (configDocumentList2.documents == null)
+				if (configDocumentList.documents == null)
 				{
-					configDocumentList2.documents = new Dictionary<string, ConfigDocument>();
+					configDocumentList.documents = new Dictionary<string, ConfigDocument>();
 				}
-				return configDocumentList2;
+				return configDocumentList;
 			}
 			catch (JsonSerializationException ex)
 			{
@@ -335,9 +335,9 @@ namespace SharedLogicUtils.Config
 				// above, so callers must check it before use.
 				return default(ConfigDocumentList);
 			}
-			catch (Exception arg)
+			catch (Exception exception)
 			{
-				Console.WriteLine($"failed to deserialized to to unexpected exception: {arg}");
+				Console.WriteLine($"failed to deserialized to to unexpected exception: {exception}");
 				return default(ConfigDocumentList);
 			}
 		}
@@ -353,10 +353,10 @@ namespace SharedLogicUtils.Config
 			}
 			// Serialization runs outside the try, so its exceptions reach the caller instead of
 			// returning false.
-			string text = JsonConvert.SerializeObject(documents);
+			string json = JsonConvert.SerializeObject(documents);
 			try
 			{
-				File.WriteAllText(filePath, text);
+				File.WriteAllText(filePath, json);
 			}
 			catch (IOException ex)
 			{

@@ -139,7 +139,7 @@ namespace SharedLogicUtils.Config
             // again.
             if (string.IsNullOrEmpty(configFilePath))
             {
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(44001,
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_DOCUMENT_NOT_FOUND,
                     $"Could not find config file for '{documentNameAndVersion}'"));
                 // The caller gets default rather than an exception. The only failure signal is
                 // onError, and only when one was passed.
@@ -164,7 +164,7 @@ namespace SharedLogicUtils.Config
                 // Catches any read or parse failure, including a non-object JSON root or a missing
                 // values member in the typed branches. It reports 42034, distinct from 44001 for a
                 // missing file, and caches nothing.
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42034,
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_INVALID_CONFIG_JSON,
                     $"Failed to load config file '{configFilePath}': {ex.Message}"));
                 return Task.FromResult<ConfigDocument>(default);
             }
@@ -246,7 +246,7 @@ namespace SharedLogicUtils.Config
             {
                 if (onError != null)
                 {
-                    onError(ErrorResponseUtils.GetErrorResponse(44001, 
+                    onError(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_DOCUMENT_NOT_FOUND, 
                         $"Could not find cached config doc by id '{id}'"));
                 }
             }
@@ -286,7 +286,7 @@ namespace SharedLogicUtils.Config
 
             if (!document.TryGetValue(keyName, out T? value))
             {
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(44002, 
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_KEY_NOT_FOUND, 
                     $"Could not find key '{keyName}' in document '{documentNameAndVersion}'"));
             }
 
@@ -347,7 +347,7 @@ namespace SharedLogicUtils.Config
 
             if (!document.TryGetValue(keyName, out T? value))
             {
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(44002, 
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_KEY_NOT_FOUND, 
                     $"Could not find key '{keyName}' in document '{id}'"));
             }
 

@@ -67,7 +67,7 @@ namespace SharedLogicUtils.Config.Models
             value = null;
             if (keys == null)
             {
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(44002,
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_KEY_NOT_FOUND,
                     $"failed to get key '{key}' because no keys exist in the document '{id}'."));
                 return false;
             }
@@ -75,7 +75,7 @@ namespace SharedLogicUtils.Config.Models
             if (!keys.TryGetValue(key, out var data))
             {
                 Console.WriteLine();
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(44002,
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_KEY_NOT_FOUND,
                     $"failed to get key '{key}' because it doesn't exist in the document '{id}'.\nAvailable keys: {string.Join(", ", keys.Keys)}"));
                 return false;
             }
@@ -84,14 +84,14 @@ namespace SharedLogicUtils.Config.Models
             {
                 if (!typeof(T).IsSerializable)
                 {
-                    onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42074,
+                    onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_SERIALIZATION,
                         $"failed to get key '{key}' because it is binary but not serializable."));
                     return false;
                 }
 
                 if (data.contentBinary == null)
                 {
-                    onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42075,
+                    onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_NO_DATA,
                         $"failed to get key '{key}' because there is no binary content."));
                     return false;
                 }
@@ -106,7 +106,7 @@ namespace SharedLogicUtils.Config.Models
                 }
                 catch (Exception e) when (e is SerializationException || e is InvalidCastException)
                 {
-                    onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42074,
+                    onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_SERIALIZATION,
                         $"failed to deserialize key '{key}' into type '{typeof(T)}' \n{e.Message}"));
                     return false;
                 }
@@ -151,12 +151,12 @@ namespace SharedLogicUtils.Config.Models
                 {
                 }
 
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42074,
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_SERIALIZATION,
                     $"failed to deserialize value '{data.contentString}' into type '{typeof(T)}' \n{e.Message}"));
             }
             catch (JsonSerializationException e)
             {
-                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(42074,
+                onError?.Invoke(ErrorResponseUtils.GetErrorResponse(ErrorResponseUtils.ERROR_CONFIG_SERIALIZATION,
                     $"failed to deserialize value '{data.contentString}' into type '{typeof(T)}' \n{e.Message}"));
             }
 
