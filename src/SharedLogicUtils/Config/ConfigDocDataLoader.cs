@@ -36,7 +36,7 @@ namespace SharedLogicUtils.Config
 		/// Throws DataSourceUnavailableException if the document load reports an error, and
 		/// ValueExtractionFailureException if the value under dataKey cannot be read as T.
 		/// </summary>
-		public async Task<T> LoadDataAsync(string dataKey = "data")
+		public async Task<T> LoadDataAsync(string dataKey = IDataLoader<T>.DefaultDataKey)
 		{
 			// load document
 			ErrorResponse? docLoadError = null;

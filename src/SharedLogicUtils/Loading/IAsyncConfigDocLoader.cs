@@ -11,13 +11,4 @@ namespace SharedLogicUtils.Loading
     {
         Task<ConfigDocument> GetDocumentAsync(string documentNameAndVersion, System.Action<ErrorResponse> onError = null);
     }
-    
-    public interface IDataLoader<T> where T : class
-    {
-        /// <summary>
-        /// Default key passed to LoadDataAsync when none is given.
-        /// </summary>
-        public const string DefaultDataKey = "data";
-        Task<T> LoadDataAsync(string dataKey = DefaultDataKey);
-    }
 }
